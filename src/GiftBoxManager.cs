@@ -184,7 +184,7 @@ public class GiftBoxManager : MonoBehaviour
         GameManager.Instance.GiftReachedSound();
         MysteryGift giftReachedGiftScript = _gift.GetComponent<MysteryGift>();
         Weapon_Manager weaponToAddGift = giftTarget.GetComponent<Weapon_Manager>();
-        if (giftReachedGiftScript.mysteryGift == GiftValue.Coin)
+        if (giftReachedGiftScript.mysteryGift == MysteryGift.AllMysteryGifts.Coin)
         {
             CoinManager.instance.CollectCoins(giftReachedGiftScript.countValue);
             CoinManager.instance.LootCoins(giftReachedGiftScript.countValue);

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
-using UnityEngine.Purchasing;
 using PreviewLabs;
 
 public class Monster_Spawner : MonoBehaviour

@@ -26,7 +26,7 @@ public class Ship_Controller : MonoBehaviour
     {
         if (DefenseManager.instance.isLifeboyActive)
         {
-            this.health += PlayerPrefs.GetInt("Defence1Damage", 50);
+            this.health += PreviewLabs.PlayerPrefs.GetInt("Defence1Damage", 50);
         }
 
         this.originalHealth = this.health;

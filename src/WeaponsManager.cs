@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 using PreviewLabs;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 

@@ -239,7 +239,7 @@ public class WheelSpinScript : MonoBehaviour
 
         switch (rewardTyper.rewardType)
         {
-            case ItemType.RewardType.Coin:
+            case ItemType.RewardType.Coins:
                 rewardText.text = "You've won " + rewardTyper.GiveThisCount + " Coins.";
                 AddCoins(rewardTyper.GiveThisCount);
                 break;
