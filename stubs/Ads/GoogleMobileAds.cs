@@ -46,7 +46,9 @@ namespace GoogleMobileAds.Api
     {
         readonly UnityEngine.AdContent content = new UnityEngine.AdContent("AdMob rewarded video");
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        static RewardBasedVideoAd instance;
+
+        public static RewardBasedVideoAd Instance { get { return instance ?? (instance = new RewardBasedVideoAd()); } }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;

@@ -49,7 +49,8 @@ namespace Heyzap
 
     public static class HZInterstitialAd
     {
-        static readonly HeyzapKind ads = new HeyzapKind("interstitial");
+        static HeyzapKind kind;
+        static HeyzapKind ads { get { return kind ?? (kind = new HeyzapKind("interstitial")); } }
 
         public static void Fetch(string tag) { ads.Fetch(tag); }
         public static bool IsAvailable(string tag) { return ads.IsAvailable(tag); }
@@ -58,7 +59,8 @@ namespace Heyzap
 
     public static class HZVideoAd
     {
-        static readonly HeyzapKind ads = new HeyzapKind("video");
+        static HeyzapKind kind;
+        static HeyzapKind ads { get { return kind ?? (kind = new HeyzapKind("video")); } }
 
         public static void Fetch(string tag) { ads.Fetch(tag); }
         public static bool IsAvailable(string tag) { return ads.IsAvailable(tag); }
@@ -69,7 +71,8 @@ namespace Heyzap
     {
         public delegate void AdDisplayListener(string adState, string adTag);
 
-        static readonly HeyzapKind ads = new HeyzapKind("incentivized");
+        static HeyzapKind kind;
+        static HeyzapKind ads { get { return kind ?? (kind = new HeyzapKind("incentivized")); } }
         static AdDisplayListener listener;
 
         public static void Fetch(string tag) { ads.Fetch(tag); }

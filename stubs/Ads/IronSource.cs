@@ -54,7 +54,9 @@ public class IronSource
     readonly AdContent rewarded = new AdContent("ironSource rewarded video");
     bool rewardedStarted;
 
-    public static IronSource Agent { get; } = new IronSource();
+    static IronSource agent;
+
+    public static IronSource Agent { get { return agent ?? (agent = new IronSource()); } }
 
     public void setConsent(bool consent) { }
 

@@ -130,6 +130,16 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+            {
+                if (c is T t && !c.destroyed) found.Add(t);
+            }
+            return found.ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             foreach (T c in GetComponentsInChildren<T>()) return c;

@@ -1,0 +1,7 @@
+namespace Example
+{
+    static class GameScene
+    {
+        public static void Build() { }
+    }
+}

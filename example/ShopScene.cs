@@ -1,0 +1,7 @@
+namespace Example
+{
+    static class ShopScene
+    {
+        public static void Build() { }
+    }
+}
