@@ -20,6 +20,9 @@ namespace Example
 
         public static readonly Dictionary<string, Drag> drags = new Dictionary<string, Drag>(StringComparer.OrdinalIgnoreCase);
 
+        // Buttons that act when the finger goes down on them and stay held (a drag starts there).
+        public static readonly HashSet<string> holdButtons = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
         static readonly string[] touchTags = { "Monster", "CoinGift", "BubbleCoin", "GiftBox", "Gasoline", "Tutorial" };
 
         public Player(string dataFolder)
@@ -104,6 +107,11 @@ namespace Example
         {
             Button[] named = Visible().SelectMany(go => go.GetComponents<Button>()).Where(b => string.Equals(b.name, name, StringComparison.OrdinalIgnoreCase)).ToArray();
             Button button = named.FirstOrDefault(b => b.enabled && b.interactable);
+            if (button != null && holdButtons.Contains(name))
+            {
+                pointer = button.transform.position;
+                Input.SetPointer(pointer, true);
+            }
             if (button != null && Host.Press(button)) Host.Frame();
             else Host.Log(named.Length > 0 ? name + " can't be pressed now" : "No button " + name + " on screen");
         }
@@ -155,9 +163,9 @@ namespace Example
                 {
                     Vector3 at = go.transform.position;
                     Monster_Controller monster = go.transform.root.GetComponent<Monster_Controller>();
-                    Host.Log("touch " + go.tag + " " + go.transform.root.name + " at " + F(at.x) + " " + F(at.y) + (monster != null ? ", health " + F(monster.healthPower) : ""));
+                    Host.Log("touch " + go.tag + " at " + F(at.x) + " " + F(at.y) + (monster != null ? ", health " + F(monster.healthPower) : ""));
                 }
-                foreach (AudioSource source in go.GetComponents<AudioSource>())
+                foreach (AudioSource source in go.transform.root.GetComponent<Monster_Controller>() == null ? go.GetComponents<AudioSource>() : new AudioSource[0])
                 {
                     string state = source.isPlaying ? "playing " + source.clip : "not playing";
                     Host.Log("sound " + go.name + ": " + state + (source.mute ? ", muted" : "") + (source.lastOneShot != null ? ", last effect " + source.lastOneShot : ""));

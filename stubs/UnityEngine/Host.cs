@@ -168,6 +168,8 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool enabled)
         {
+            if (b.isOn == enabled) return;
+            b.isOn = enabled;
             if (enabled)
             {
                 b.EngineEnable();

@@ -10,7 +10,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
+
+        public virtual string name { get { return objectName; } set { objectName = value; } }
         internal bool destroyed;
         internal bool destroyQueued;
 
@@ -197,7 +199,8 @@ namespace UnityEngine
     {
         GameObject owner;
 
-        public GameObject gameObject { get { return owner; } internal set { owner = value; name = value.name; } }
+        public GameObject gameObject { get { return owner; } internal set { owner = value; } }
+        public override string name { get { return owner.name; } set { owner.name = value; } }
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
@@ -213,7 +216,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [SerializeField] bool enabledValue = true;
-        internal bool awoken, started;
+        internal bool awoken, started, isOn;
 
         public bool enabled
         {
