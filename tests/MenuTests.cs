@@ -29,6 +29,11 @@ namespace Tests
             Assert.Equal(4, TheLevel.LevelNumber);
             Assert.Same(level4.levelWave, TheLevel.TheWave);
             Assert.Equal(level4.giftsQuantity, TheLevel.giftsAmount);
+            string objectives = game.Do("show");
+            Assert.Contains("text Level: 04", objectives);
+            Assert.Contains("text Monster01Count: x", objectives);
+            Assert.Contains("text Monster05Count: x", objectives);
+            Assert.DoesNotContain("Monster08Count", objectives);
             game.NoErrors();
         }
 
