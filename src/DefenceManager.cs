@@ -643,7 +643,7 @@ public class DefenceManager : MonoBehaviour
 
        MountedButton.SetActive(false);
        MaxUpgradeButton.SetActive(false);
-       if (main.WeaponsUpgrades[DefenceId() - 1].Unlock_StageNo >= 2)
+       if (main.DefenceUpgrades[DefenceId() - 1].Unlock_StageNo >= 2)
        {
            BuyDefenceButton.SetActive(false);
            CommingSoonButton.SetActive(true);
