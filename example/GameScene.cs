@@ -2,6 +2,7 @@
 // (coins, wave bar, health, weapons, explosives, boost, pause) and the objective, pause, settings,
 // revive and victory panels. The world is laid out in screen units: monsters come from x = 8 and
 // attack at x = -4; the shooting area covers the river, the GUI area the bands above and below it.
+using Assets.Plugins.Smart2DWaypoints.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -108,7 +109,8 @@ namespace Example
             box.isTrigger = true;
         }
 
-        // A flying point off screen and its path: a wasp appears there and circles the waypoints.
+        // A flying point off screen and its path: a wasp appears there and circles the waypoints, random
+        // waypoints each drawn as its ellipse.
         static Transform FlyingPoint(int number, float height)
         {
             GameObject point = Make.Obj("FlyingPoint" + number, null, 9, height);
@@ -119,6 +121,7 @@ namespace Example
             {
                 GameObject waypoint = Make.Obj("Waypoint" + (i + 1), path.transform);
                 waypoint.transform.position = new Vector3(waypoints[i, 0], waypoints[i, 1], 0);
+                waypoint.AddComponent<RandomWaypointRenderer>();
             }
             return point.transform;
         }

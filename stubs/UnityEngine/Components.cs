@@ -45,7 +45,8 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
-    // Alive for its duration after it starts, or for ever while it loops.
+    // Alive for its duration after it starts, or for ever while it loops (each cycle starts again at
+    // the end of the last, so one that stops looping ends with its cycle).
     public class ParticleSystem : Component
     {
         public float duration = 1f;
@@ -54,7 +55,7 @@ namespace UnityEngine
 
         public bool IsAlive() { return !destroyed && (loop || age < duration); }
 
-        internal override void EngineUpdate() { age += Time.deltaTime; }
+        internal override void EngineUpdate() { age = loop ? (age + Time.deltaTime) % duration : age + Time.deltaTime; }
     }
 
     public class AudioSource : Behaviour
