@@ -152,13 +152,15 @@ namespace Tests
         [Fact]
         public void TheMapsSpinnerOpensTheMenuOnTheWheelOnceAndBothShopButtonsOpenTheShop()
         {
-            Session game = new Session("NewUser", "No").Start();
+            // A returning player has played level 1, which put the dynamite in explosive slot 1.
+            Session game = new Session("NewUser", "No", "Slot1ExplosiveId", 1).Start();
             Assert.Contains("buttons: Spin, WheelBack", game.Do("wait 2", "press Levels", "wait 2", "press Spinner", "wait 2", "show"));
             string menu = game.Do("press WheelBack", "press Levels", "wait 2", "press Back", "wait 2", "show");
             Assert.Contains("Ad shown", menu);
             Assert.Contains("buttons: Shop, Levels", menu);
             Assert.Contains("scene ShopMenu", game.Do("press Shop", "wait 2", "show"));
-            game = new Session("NewUser", "No").Start();
+            game.NoErrors();
+            game = new Session("NewUser", "No", "Slot1ExplosiveId", 1).Start();
             Assert.Contains("scene ShopMenu", game.Do("wait 2", "press Levels", "wait 2", "press Shop", "wait 2", "show"));
             game.NoErrors();
         }
