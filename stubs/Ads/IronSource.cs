@@ -64,7 +64,9 @@ public class IronSource
 
     public void init(string appKey, params string[] adUnits)
     {
-        if (Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) >= 0) rewardedStarted = true;
+        if (Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) < 0) return;
+        rewardedStarted = true;
+        isRewardedVideoAvailable();
     }
 
     public void validateIntegration() { Debug.Log("ironSource: integration validated"); }
@@ -87,5 +89,6 @@ public class IronSource
     {
         if (isRewardedVideoAvailable() && rewarded.Show()) IronSourceEvents.Shown(placementName);
         else IronSourceEvents.ShowFailed("No ads to show");
+        isRewardedVideoAvailable();
     }
 }

@@ -43,6 +43,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             bool shown = isInitialized && Placement(placementId).Show();
+            Placement(placementId);
             if (options != null && options.resultCallback != null) options.resultCallback(shown ? ShowResult.Finished : ShowResult.Failed);
         }
     }
