@@ -101,7 +101,7 @@ public class Presto_Controller : MonoBehaviour
     {
         this.prestoCount--;
         this.prestoCountTxt.text = this.prestoCount.ToString();
-        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost") - 1);
+        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5) - 1);
         PreviewLabs.PlayerPrefs.Flush();
     }
 
