@@ -77,7 +77,8 @@ namespace Example
         }
 
         // Five lanes of water, each a trigger tagged Wave on its sorting layer (the gasoline can takes
-        // the lane it lands on); the shooting area over them and the GUI bands above and below.
+        // the lane it lands on): a thin strip along the lane, so the can's detector is never in two
+        // lanes at once; the shooting area over them and the GUI bands above and below.
         static void River(out Transform[] endPoints)
         {
             endPoints = new Transform[5];
@@ -87,7 +88,7 @@ namespace Example
                 water.tag = "Wave";
                 water.AddComponent<SpriteRenderer>().sortingLayerName = "MonsterLayer" + (lane + 1);
                 BoxCollider2D strip = water.AddComponent<BoxCollider2D>();
-                strip.size = new Vector2(14, 1);
+                strip.size = new Vector2(14, 0.3f);
                 strip.isTrigger = true;
                 endPoints[lane] = Make.Obj("EndPoint" + (lane + 1), null, -4, 1 - lane).transform;
             }
