@@ -88,11 +88,13 @@ namespace Example
             return gift;
         }
 
-        // The bubble's collect animation sends the coin flying, then removes the bubble.
+        // The bubble floats by and is gone in 8 s, before the next one comes (10 s at the soonest);
+        // its collect animation sends the coin flying, then removes the bubble.
         public static GameObject BubbleCoin()
         {
             GameObject bubble = Host.Prefab("BubbleCoin");
             bubble.AddComponent<Animator>().AddClip("Collect", 0.6f, Make.Event(0.3f, nameof(Monster_AnimEvents.ReadyToFly)), Make.Event(0.6f, nameof(Monster_AnimEvents.DestroyBubbleCoin)));
+            bubble.GetComponent<Animator>().AddClip(null, 8f, Make.Event(8f, nameof(Monster_AnimEvents.DestroyBubbleCoin)));
             bubble.AddComponent<Monster_AnimEvents>();
             GameObject coin = Make.Obj("Coin", bubble.transform);
             coin.tag = "BubbleCoin";

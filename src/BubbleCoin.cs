@@ -1,7 +1,8 @@
 /*
  * The coin inside a bubble gift. When the bubble's collect animation calls ReadyToFly, the coin
- * leaves the bubble, which DestroyBubbleCoin then removes, and flies to the coin bar, where it adds
- * bubbleCoinReward to the coins and the loot, as CoinGiftManager does for a monster's coin.
+ * leaves the bubble, which DestroyBubbleCoin then removes, and flies to the coin bar (no longer to be
+ * tapped), where it adds bubbleCoinReward to the coins and the loot, as CoinGiftManager does for a
+ * monster's coin.
  */
 using UnityEngine;
 
@@ -12,6 +13,7 @@ public class BubbleCoin : MonoBehaviour
     public void AnimateToFly()
     {
         transform.SetParent(null, true);
+        GetComponent<BoxCollider>().enabled = false;
         readyToFly = true;
     }
 

@@ -34,7 +34,6 @@ public class GiftBoxManager : MonoBehaviour
     public void GiftFlyEvent()
     {
         isReadyToFly = true;
-        isReadyToCollect = true;
         GetComponent<Animator>().enabled = false;
     }
     void GiftFlying()
@@ -127,7 +126,7 @@ public class GiftBoxManager : MonoBehaviour
                             if (PreviewLabs.PlayerPrefs.GetString("LastGift") != "P_" + randomValue)
                             {
                                 _gift = Instantiate(PowerupGifts[PowerUp_Selection.instance.activePowerups[randomValue]], mysteryGiftParent.position, Quaternion.identity);
-                                giftTarget = PowerUp_Selection.instance.allPossiblePowerUps[randomValue].gameObject;
+                                giftTarget = PowerUp_Selection.instance.allPossiblePowerUps[PowerUp_Selection.instance.activePowerups[randomValue]].gameObject;
                                 PreviewLabs.PlayerPrefs.SetString("LastGift", "P_" + randomValue);
                             }
                             else
@@ -156,7 +155,7 @@ public class GiftBoxManager : MonoBehaviour
                     if (PreviewLabs.PlayerPrefs.GetString("LastGift") != "P_" + randomValue)
                     {
                         _gift = Instantiate(PowerupGifts[PowerUp_Selection.instance.activePowerups[randomValue]], mysteryGiftParent.position, Quaternion.identity);
-                        giftTarget = PowerUp_Selection.instance.allPossiblePowerUps[randomValue].gameObject;
+                        giftTarget = PowerUp_Selection.instance.allPossiblePowerUps[PowerUp_Selection.instance.activePowerups[randomValue]].gameObject;
                         PreviewLabs.PlayerPrefs.SetString("LastGift", "P_" + randomValue);
                     }
                     else
