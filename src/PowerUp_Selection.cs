@@ -31,6 +31,11 @@ public class PowerUp_Selection : MonoBehaviour
             allPossiblePowerUps[PreviewLabs.PlayerPrefs.GetInt("Slot3ExplosiveId") - 1].gameObject.SetActive(true);
             activePowerups.Add(PreviewLabs.PlayerPrefs.GetInt("Slot3ExplosiveId") - 1);
         }
+        if (PreviewLabs.PlayerPrefs.GetInt("Slot4ExplosiveId") > 0)
+        {
+            allPossiblePowerUps[PreviewLabs.PlayerPrefs.GetInt("Slot4ExplosiveId") - 1].gameObject.SetActive(true);
+            activePowerups.Add(PreviewLabs.PlayerPrefs.GetInt("Slot4ExplosiveId") - 1);
+        }
 
         activePowerups.Sort();
     }

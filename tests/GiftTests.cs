@@ -101,13 +101,13 @@ namespace Tests
             game.NoErrors();
         }
 
-        // The gift shows an explosive held in a slot other than its own number's: it goes to that
-        // explosive; a second tap while it flies does not open the box again; the next box does not
-        // give the same explosive again but coins.
+        // The gift shows an explosive held in a slot other than its own number's (the fourth): it goes
+        // to that explosive; a second tap while it flies does not open the box again; the next box
+        // does not give the same explosive again but coins.
         [Fact]
         public void AnExplosiveGiftGoesToTheExplosiveItShowsOnceAndIsNotGivenTwiceInARow()
         {
-            Session game = new Session("NewUser", "No", "Stage1ClearLevel", 1, "Slot1ExplosiveId", 3, "DynamiteTutorial", 2, "FreeCoinFirst", 2, "LastGift", "Coin").Start();
+            Session game = new Session("NewUser", "No", "Stage1ClearLevel", 1, "Slot4ExplosiveId", 3, "DynamiteTutorial", 2, "FreeCoinFirst", 2, "LastGift", "Coin").Start();
             game.Do("wait 2", "press Levels", "wait 2", "press Level2", "wait 3");
             GiftBox(game);
             string screen = game.Do("tap 3 1", "wait 0.6", "tap 3 1", "wait 2", "show");
