@@ -322,7 +322,7 @@ public class GamePanelManager : MonoBehaviour
     {
         if (PreviewLabs.PlayerPrefs.GetInt("TotalPotions", 5) > 0)
         {
-            PreviewLabs.PlayerPrefs.SetInt("TotalPotions", PreviewLabs.PlayerPrefs.GetInt("TotalPotions") - 1);
+            PreviewLabs.PlayerPrefs.SetInt("TotalPotions", PreviewLabs.PlayerPrefs.GetInt("TotalPotions", 5) - 1);
             PreviewLabs.PlayerPrefs.Flush();
             ReviveLevel();
 
