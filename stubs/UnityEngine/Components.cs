@@ -38,8 +38,6 @@ namespace UnityEngine
     {
         public Vector3[] positions = new Vector3[0];
 
-        public int positionCount { get { return positions.Length; } }
-
         public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }

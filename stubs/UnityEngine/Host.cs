@@ -670,7 +670,7 @@ namespace UnityEngine
     public static class Input
     {
         static Vector3 pointer;
-        static bool held, wasHeld, down, up;
+        static bool held, wasHeld, down;
         static readonly HashSet<KeyCode> keysQueued = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
@@ -687,7 +687,6 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             down = held && !wasHeld;
-            up = !held && wasHeld;
             wasHeld = held;
             keysDown.Clear();
             keysDown.UnionWith(keysQueued);
@@ -698,7 +697,6 @@ namespace UnityEngine
         public static Touch[] touches { get { return new Touch[0]; } }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
     }
 

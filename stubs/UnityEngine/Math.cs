@@ -46,7 +46,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -122,17 +121,6 @@ namespace UnityEngine
             Quaternion r = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
             float n = Mathf.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
             return new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n);
-        }
-
-        // The angle about z, which is all a 2D game turns.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Vector3 right = this * Vector3.right;
-                float angle = Mathf.Atan2(right.y, right.x) * Mathf.Rad2Deg;
-                return new Vector3(0, 0, angle < 0 ? angle + 360f : angle);
-            }
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -85,10 +85,9 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1f;
 
-        // A force acts over one fixed step of 0.02 s, as ForceMode2D.Force does.
-        public void AddForce(Vector2 force) { velocity = velocity + force * (0.02f / mass); }
+        // A force acts on the body's mass of 1 over one fixed step of 0.02 s, as ForceMode2D.Force does.
+        public void AddForce(Vector2 force) { velocity = velocity + force * 0.02f; }
     }
 
     public struct RaycastHit2D

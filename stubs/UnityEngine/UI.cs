@@ -73,7 +73,6 @@ namespace UnityEngine.UI
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite;
         public Sprite pressedSprite;
         public Sprite disabledSprite;
     }
@@ -94,11 +93,10 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [SerializeField] float min, max = 1f, current;
+        [SerializeField] float max = 1f, current;
 
-        public float minValue { get { return min; } set { min = value; this.value = current; } }
         public float maxValue { get { return max; } set { max = value; this.value = current; } }
-        public float value { get { return current; } set { current = Mathf.Clamp(value, min, max); } }
+        public float value { get { return current; } set { current = Mathf.Clamp(value, 0, max); } }
     }
 
     public class Scrollbar : Selectable
@@ -110,7 +108,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : Behaviour
     {
-        public RectTransform content;
         public Scrollbar horizontalScrollbar;
     }
 }
