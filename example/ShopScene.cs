@@ -150,21 +150,8 @@ namespace Example
                 weapons.UnlockWeaponsSprite[i - 1] = Make.Sprite(items[i]);
             }
 
-            weapons.ItemNameText = Make.Label("ItemName", w, "", 0, -100);
-            weapons.MapBg = Make.Img("ItemBg", w, 0, 100);
-            weapons.MapSimpleBg = Make.Sprite("ItemBg");
-            weapons.MapHighlightBg = Make.Sprite("ItemBgHighlight");
-            weapons.LockImage = Make.Ui("Lock", w, 0, 100);
-            weapons.UnlockGrungeBg = Make.Ui("UnlockedBg", w);
-            weapons.LockGrungBg = Make.Ui("LockedBg", w);
-            weapons.ObjectUnlockDescription = Make.Ui("UnlockInfo", w, 0, -150);
-            weapons.UnlockStageNoText = Make.Label("UnlockStage", weapons.ObjectUnlockDescription.transform);
-            weapons.UnlockLevelNoStage = Make.Label("UnlockLevel", weapons.ObjectUnlockDescription.transform);
-            weapons.UpgradeBgImage = Make.Ui("UpgradeBar", w, 0, -150);
-            weapons.UpgradeFillImage = Make.Img("UpgradeFill", weapons.UpgradeBgImage.transform);
-            weapons.ShowUpgradeAvaialableImage = Make.Img("UpgradeAvailable", weapons.UpgradeBgImage.transform);
-            weapons.AmmoCountBg = Make.Ui("Ammo", w, 300, -100);
-            weapons.AmmoCountText = Make.Label("AmmoCount", weapons.AmmoCountBg.transform);
+            ItemDetails(weapons, w, ui);
+            AmmoAndUpgradeBar(weapons, w, ui);
 
             weapons.BuyWeaponText = Priced("Buy", w, weapons, nameof(WeaponsManager.BuyWeaponButtonFn), -300);
             weapons.BuyWeaponButton = weapons.BuyWeaponText.transform.parent.gameObject;
@@ -174,20 +161,10 @@ namespace Example
             weapons.BuyAmmoButton = weapons.BuyAmmoText.transform.parent.gameObject;
             weapons.BiggerClipText = Priced("BiggerClip", w, weapons, nameof(WeaponsManager.BuyAmmoButtonOnEachWeapon), 0);
             weapons.BiggerClipButton = weapons.BiggerClipText.transform.parent.gameObject;
-            weapons.NoEnoughCoinsUpgradeText = Priced("NotEnoughCoinsUpgrade", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), -300);
-            weapons.NoEnoughCoinsUpgradeButton = weapons.NoEnoughCoinsUpgradeText.transform.parent.gameObject;
-            weapons.NoEnoughCoinsAmmoText = Priced("NotEnoughCoinsAmmo", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), 0);
-            weapons.NoEnoughCoinsAmmoButton = weapons.NoEnoughCoinsAmmoText.transform.parent.gameObject;
             weapons.NoEnoughCoinsBiggerClipText = Priced("NotEnoughCoinsClip", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), 0);
             weapons.NoEnoughCoinsBiggerClipButton = weapons.NoEnoughCoinsBiggerClipText.transform.parent.gameObject;
-            weapons.EquipButton = Make.Button("Equip", w, weapons, nameof(WeaponsManager.EquipButtonFn), null, 300, -200).gameObject;
-            weapons.CommingSoonButton = Make.Label("ComingSoon", w, "Coming soon", -300, -200).gameObject;
-            weapons.MaxUpgradeButton = Make.Label("MaxUpgrade", w, "Fully upgraded", -300, -200).gameObject;
-            weapons.MaxAmmoButton = Make.Label("MaxAmmo", w, "Ammo full", 0, -200).gameObject;
             weapons.MaxClipButton = Make.Label("MaxClip", w, "Biggest clip", 0, -200).gameObject;
 
-            weapons.equipSprite = Make.Sprite("SlotEquipped");
-            weapons.emptySprite = Make.Sprite("SlotEmpty");
             weapons.EquipSlot1_Icon = Slot("WeaponSlot1", w, -300, null);
             weapons.EquipSlot2_Icon = Slot("WeaponSlot2", w, 0, () => weapons.EquipSlotCloseBtn(1));
             weapons.EquipSlot3_Icon = Slot("WeaponSlot3", w, 300, () => weapons.EquipSlotCloseBtn(2));
@@ -211,21 +188,8 @@ namespace Example
                 explosives.UnlockExplosivesSprite[i] = Make.Sprite(items[i]);
             }
 
-            explosives.ItemNameText = Make.Label("ItemName", w, "", 0, -100);
-            explosives.MapBg = Make.Img("ItemBg", w, 0, 100);
-            explosives.MapSimpleBg = Make.Sprite("ItemBg");
-            explosives.MapHighlightBg = Make.Sprite("ItemBgHighlight");
-            explosives.LockImage = Make.Ui("Lock", w, 0, 100);
-            explosives.UnlockGrungeBg = Make.Ui("UnlockedBg", w);
-            explosives.LockGrungBg = Make.Ui("LockedBg", w);
-            explosives.ObjectUnlockDescription = Make.Ui("UnlockInfo", w, 0, -150);
-            explosives.UnlockStageNoText = Make.Label("UnlockStage", explosives.ObjectUnlockDescription.transform);
-            explosives.UnlockLevelNoStage = Make.Label("UnlockLevel", explosives.ObjectUnlockDescription.transform);
-            explosives.UpgradeBgImage = Make.Ui("UpgradeBar", w, 0, -150);
-            explosives.UpgradeFillImage = Make.Img("UpgradeFill", explosives.UpgradeBgImage.transform);
-            explosives.ShowUpgradeAvaialableImage = Make.Img("UpgradeAvailable", explosives.UpgradeBgImage.transform);
-            explosives.AmmoCountBg = Make.Ui("Ammo", w, 300, -100);
-            explosives.AmmoCountText = Make.Label("AmmoCount", explosives.AmmoCountBg.transform);
+            ItemDetails(explosives, w, ui);
+            AmmoAndUpgradeBar(explosives, w, ui);
 
             explosives.BuyExplosiveText = Priced("Buy", w, explosives, nameof(ExplosivesManager.BuyExplosiveButtonFn), -300);
             explosives.BuyExplosivesButton = explosives.BuyExplosiveText.transform.parent.gameObject;
@@ -233,17 +197,7 @@ namespace Example
             explosives.UpgradeButton = explosives.UpgradeText.transform.parent.gameObject;
             explosives.BuyAmmoText = Priced("BuyAmmo", w, explosives, nameof(ExplosivesManager.BuyAmmoButtonOnEachExplosives), 0);
             explosives.BuyAmmoButton = explosives.BuyAmmoText.transform.parent.gameObject;
-            explosives.NoEnoughCoinsUpgradeText = Priced("NotEnoughCoinsUpgrade", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), -300);
-            explosives.NoEnoughCoinsUpgradeButton = explosives.NoEnoughCoinsUpgradeText.transform.parent.gameObject;
-            explosives.NoEnoughCoinsAmmoText = Priced("NotEnoughCoinsAmmo", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), 0);
-            explosives.NoEnoughCoinsAmmoButton = explosives.NoEnoughCoinsAmmoText.transform.parent.gameObject;
-            explosives.EquipButton = Make.Button("Equip", w, explosives, nameof(ExplosivesManager.EquipButtonFn), null, 300, -200).gameObject;
-            explosives.CommingSoonButton = Make.Label("ComingSoon", w, "Coming soon", -300, -200).gameObject;
-            explosives.MaxUpgradeButton = Make.Label("MaxUpgrade", w, "Fully upgraded", -300, -200).gameObject;
-            explosives.MaxAmmoButton = Make.Label("MaxAmmo", w, "Ammo full", 0, -200).gameObject;
 
-            explosives.equipSprite = Make.Sprite("SlotEquipped");
-            explosives.emptySprite = Make.Sprite("SlotEmpty");
             explosives.EquipSlot1_Icon = Slot("ExplosiveSlot1", w, -450, () => explosives.EquipSlotCloseBtn(1));
             explosives.EquipSlot2_Icon = Slot("ExplosiveSlot2", w, -150, () => explosives.EquipSlotCloseBtn(2));
             explosives.EquipSlot3_Icon = Slot("ExplosiveSlot3", w, 150, () => explosives.EquipSlotCloseBtn(3));
@@ -268,17 +222,8 @@ namespace Example
                 defence.UnlockDefenceSprite[i] = Make.Sprite(items[i]);
             }
 
-            defence.ItemNameText = Make.Label("ItemName", w, "", 0, -100);
-            defence.MapBg = Make.Img("ItemBg", w, 0, 100);
-            defence.MapSimpleBg = Make.Sprite("ItemBg");
-            defence.MapHighlightBg = Make.Sprite("ItemBgHighlight");
-            defence.LockImage = Make.Ui("Lock", w, 0, 100);
+            ItemDetails(defence, w, ui);
             defence.TickImage = Make.Ui("Tick", w, 0, 100);
-            defence.UnlockGrungeBg = Make.Ui("UnlockedBg", w);
-            defence.LockGrungBg = Make.Ui("LockedBg", w);
-            defence.ObjectUnlockDescription = Make.Ui("UnlockInfo", w, 0, -150);
-            defence.UnlockStageNoText = Make.Label("UnlockStage", defence.ObjectUnlockDescription.transform);
-            defence.UnlockLevelNoStage = Make.Label("UnlockLevel", defence.ObjectUnlockDescription.transform);
             defence.UpgradeBgImageFor3 = Make.Ui("UpgradeBar3", w, 0, -150);
             defence.UpgradeFillImageFor3 = Make.Img("UpgradeFill3", defence.UpgradeBgImageFor3.transform);
             defence.ShowUpgradeAvaialableImageFor3 = Make.Img("UpgradeAvailable3", defence.UpgradeBgImageFor3.transform);
@@ -293,19 +238,54 @@ namespace Example
             defence.BuyDefenceButton = defence.BuyDefenceText.transform.parent.gameObject;
             defence.UpgradeText = Priced("Upgrade", w, defence, nameof(DefenceManager.UpgradeButtonOnEachDefence), -300);
             defence.UpgradeButton = defence.UpgradeText.transform.parent.gameObject;
-            defence.NoEnoughCoinsUpgradeText = Priced("NotEnoughCoinsUpgrade", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), -300);
-            defence.NoEnoughCoinsUpgradeButton = defence.NoEnoughCoinsUpgradeText.transform.parent.gameObject;
-            defence.EquipButton = Make.Button("Equip", w, defence, nameof(DefenceManager.EquipButtonFn), null, 300, -200).gameObject;
-            defence.CommingSoonButton = Make.Label("ComingSoon", w, "Coming soon", -300, -200).gameObject;
-            defence.MaxUpgradeButton = Make.Label("MaxUpgrade", w, "Fully upgraded", -300, -200).gameObject;
             defence.MountedButton = Make.Label("Mounted", w, "Mounted", 0, -200).gameObject;
 
-            defence.equipSprite = Make.Sprite("SlotEquipped");
-            defence.emptySprite = Make.Sprite("SlotEmpty");
             defence.EquipSlot1_Icon = Slot("DefenceSlot1", w, -150, () => defence.EquipSlotCloseBtn(1));
             defence.EquipSlot2_Icon = Slot("DefenceSlot2", w, 150, () => defence.EquipSlotCloseBtn(2));
             defence.EquipSlots = new[] { defence.EquipSlot1_Icon.transform.parent.gameObject, defence.EquipSlot2_Icon.transform.parent.gameObject };
             return defence;
+        }
+
+        // What the three item windows have alike, set by the fields' names as the inspector does: the
+        // centred item's name, background, lock state and unlock level, the not-enough-coins upgrade,
+        // equip, coming-soon and fully-upgraded buttons, and the slot sprites.
+        static void ItemDetails(Object manager, Transform w, ShopUiHandler ui)
+        {
+            Make.Set(manager, "ItemNameText", Make.Label("ItemName", w, "", 0, -100));
+            Make.Set(manager, "MapBg", Make.Img("ItemBg", w, 0, 100));
+            Make.Set(manager, "MapSimpleBg", Make.Sprite("ItemBg"));
+            Make.Set(manager, "MapHighlightBg", Make.Sprite("ItemBgHighlight"));
+            Make.Set(manager, "LockImage", Make.Ui("Lock", w, 0, 100));
+            Make.Set(manager, "UnlockGrungeBg", Make.Ui("UnlockedBg", w));
+            Make.Set(manager, "LockGrungBg", Make.Ui("LockedBg", w));
+            GameObject unlock = Make.Ui("UnlockInfo", w, 0, -150);
+            Make.Set(manager, "ObjectUnlockDescription", unlock);
+            Make.Set(manager, "UnlockStageNoText", Make.Label("UnlockStage", unlock.transform));
+            Make.Set(manager, "UnlockLevelNoStage", Make.Label("UnlockLevel", unlock.transform));
+            Text notEnough = Priced("NotEnoughCoinsUpgrade", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), -300);
+            Make.Set(manager, "NoEnoughCoinsUpgradeText", notEnough);
+            Make.Set(manager, "NoEnoughCoinsUpgradeButton", notEnough.transform.parent.gameObject);
+            Make.Set(manager, "EquipButton", Make.Button("Equip", w, manager, "EquipButtonFn", null, 300, -200).gameObject);
+            Make.Set(manager, "CommingSoonButton", Make.Label("ComingSoon", w, "Coming soon", -300, -200).gameObject);
+            Make.Set(manager, "MaxUpgradeButton", Make.Label("MaxUpgrade", w, "Fully upgraded", -300, -200).gameObject);
+            Make.Set(manager, "equipSprite", Make.Sprite("SlotEquipped"));
+            Make.Set(manager, "emptySprite", Make.Sprite("SlotEmpty"));
+        }
+
+        // The weapons' and explosives' ammo count, upgrade bar, not-enough-coins ammo button and ammo-full label.
+        static void AmmoAndUpgradeBar(Object manager, Transform w, ShopUiHandler ui)
+        {
+            GameObject bar = Make.Ui("UpgradeBar", w, 0, -150);
+            Make.Set(manager, "UpgradeBgImage", bar);
+            Make.Set(manager, "UpgradeFillImage", Make.Img("UpgradeFill", bar.transform));
+            Make.Set(manager, "ShowUpgradeAvaialableImage", Make.Img("UpgradeAvailable", bar.transform));
+            GameObject ammo = Make.Ui("Ammo", w, 300, -100);
+            Make.Set(manager, "AmmoCountBg", ammo);
+            Make.Set(manager, "AmmoCountText", Make.Label("AmmoCount", ammo.transform));
+            Text notEnough = Priced("NotEnoughCoinsAmmo", w, ui, nameof(ShopUiHandler.ActivateInAppCoinPanel), 0);
+            Make.Set(manager, "NoEnoughCoinsAmmoText", notEnough);
+            Make.Set(manager, "NoEnoughCoinsAmmoButton", notEnough.transform.parent.gameObject);
+            Make.Set(manager, "MaxAmmoButton", Make.Label("MaxAmmo", w, "Ammo full", 0, -200).gameObject);
         }
 
         // The scroll view: its centre, and the items 500 apart on the panel that moves; pressing an
