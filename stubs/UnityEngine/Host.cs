@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop. Host is stand-in only: the example program (the host)
 // registers scene builders, loads the first scene and runs frames. Each frame follows Unity's order:
-// physics and triggers, Start, Update, Invoke, coroutines, animation events, end of frame, destroys,
+// Start, physics and triggers, Update, Invoke, coroutines, animation events, end of frame, destroys,
 // scene loads. Messages are found by name, private or not, and an exception in one is logged and the
 // frame goes on, as in Unity.
 using System;
@@ -69,9 +69,6 @@ namespace UnityEngine
             frame++;
             Time.Advance(frameTime);
             RunLater();
-            Input.BeginFrame();
-            Physics2D.Step(Time.deltaTime);
-
             foreach (Behaviour b in Behaviours())
             {
                 if (!b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
@@ -84,6 +81,8 @@ namespace UnityEngine
                     }
                 }
             }
+            Physics2D.Step(Time.deltaTime);
+            Input.BeginFrame();
             foreach (Behaviour b in Behaviours())
             {
                 if (b is MonoBehaviour mono && b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Send(mono, "Update");
