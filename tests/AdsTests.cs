@@ -26,17 +26,14 @@ namespace Tests
             game.NoErrors();
         }
 
-        // Level 1: the tutorial targets first, then every monster, gift and coin (a coin already
-        // flying out of its bubble is left alone), until the victory panel has filled its bars.
+        // Level 1: the tutorial targets first, then every monster, gift and coin, until the victory
+        // panel has filled its bars.
         static void WinLevel(Session game)
         {
             game.Do("wait 3");
             for (int i = 0; i < 200 && Session.Find<The_AnimEvents>() == null; i++)
             {
-                foreach (Match at in Regex.Matches(game.Do("show"), @"touch (\w+) at (\S+ -?[\d.]+)"))
-                {
-                    if (at.Groups[1].Value != "BubbleCoin" || at.Groups[2].Value == "0 2" || at.Groups[2].Value == "5 1") game.Do("tap " + at.Groups[2]);
-                }
+                foreach (Match at in Regex.Matches(game.Do("show"), @"touch \w+ at (\S+ -?[\d.]+)")) game.Do("tap " + at.Groups[1]);
                 game.Do("wait 0.5");
             }
             game.Do("wait 3");
