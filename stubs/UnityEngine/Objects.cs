@@ -299,8 +299,7 @@ namespace UnityEngine
             parentValue.children.Insert(0, this);
         }
 
-        Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
-        internal Vector3 LossyScale { get { return lossyScale; } }
+        internal Vector3 LossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.LossyScale, localScale); } }
 
         public Vector3 position
         {
@@ -316,12 +315,12 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(LossyScale, p); }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = Quaternion.Inverse(rotation) * (p - position);
-            Vector3 s = lossyScale;
+            Vector3 s = LossyScale;
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
 

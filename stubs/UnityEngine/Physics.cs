@@ -156,13 +156,14 @@ namespace UnityEngine
             }
 
             List<Collider2D> all = Colliders<Collider2D>();
+            Rigidbody2D[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if ((!a.isTrigger && !b.isTrigger) || (ra == null && rb == null) || ra == rb) continue;
                     if (a.Overlaps(b)) now.Add((a, b));
                 }
