@@ -198,7 +198,7 @@ public class GamePanelManager : MonoBehaviour
         victoryNFailedPanel.transform.GetChild(0).GetComponent<Image>().sprite = failedSprite;
         victoryLevel.text = TheLevel.LevelNumber.ToString("00");
 
-        if (PreviewLabs.PlayerPrefs.GetString("NewUser") == "Yes")
+        if (PreviewLabs.PlayerPrefs.GetString("NewUser", "Yes") == "Yes")
         {
             mapBtn.SetActive(false);
         }
@@ -276,7 +276,7 @@ public class GamePanelManager : MonoBehaviour
     {
         SoundManager.Instance.PlayButtonSound();
         pausePanel.SetActive(true);
-        if (PreviewLabs.PlayerPrefs.GetString("NewUser") == "Yes")
+        if (PreviewLabs.PlayerPrefs.GetString("NewUser", "Yes") == "Yes")
         {
             pauseMapBtn.SetActive(false);
         }
@@ -440,7 +440,7 @@ public class GamePanelManager : MonoBehaviour
         {
             mapBtn.SetActive(true);
         }
-        if (PreviewLabs.PlayerPrefs.GetString("NewUser") == "Yes")
+        if (PreviewLabs.PlayerPrefs.GetString("NewUser", "Yes") == "Yes")
         {
             mapBtn.SetActive(false);
         }

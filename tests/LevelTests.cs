@@ -28,6 +28,7 @@ namespace Tests
         {
             Session game = new Session("NewUser", "No", "Stage1ClearLevel", 3).Start();
             game.Do("wait 2", "press Levels", "wait 2", "press Level2", "wait 25");
+            Assert.Contains("LevelMap", game.Do("press Pause", "show", "press Resume"));
             Assert.InRange(Ship_Controller.instance.health, 1, 99);
             string screen = Until(game, s => s.Contains("Revive"));
             Assert.Matches("text ReviveCountdown: [56]", screen);
@@ -42,8 +43,9 @@ namespace Tests
             Assert.Equal(1, Time.timeScale);
 
             Until(game, s => s.Contains("Revive"));
-            screen = game.Do("wait 7", "show");
+            screen = game.Do("wait 10", "show");
             Assert.Contains("text ResultLevel: 02", screen);
+            Assert.Contains("Replay, Next, Map", screen);
             Assert.Equal("Failed", GameObject.Find("ResultBanner").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal(4, Session.Saved("TotalPotions"));
             game.NoErrors();
@@ -100,6 +102,21 @@ namespace Tests
             Assert.Contains("bar Health: 0", screen);
             Assert.Equal(0, Session.Saved("TotalPotions"));
             noPotion.NoErrors();
+        }
+
+        [Fact]
+        public void ANewPlayersPauseAndFailPanelsOfferNoMap()
+        {
+            Session game = new Session().Start();
+            string screen = game.Do("wait 6", "press Pause", "show", "press Resume");
+            Assert.Contains("Resume, Restart, PauseSettings", screen);
+            Assert.DoesNotContain("LevelMap", screen);
+            Until(game, s => s.Contains("touch Monster"), "Tutorial");
+            Until(game, s => s.Contains("Revive"));
+            screen = game.Do("wait 10", "show");
+            Assert.Contains("Replay, Next", screen);
+            Assert.DoesNotContain("Map", screen);
+            game.NoErrors();
         }
     }
 }
