@@ -259,6 +259,7 @@ public class WheelSpinScript : MonoBehaviour
                 rewardText.text = "You've won Nothing";
                 break;
         }
+        PreviewLabs.PlayerPrefs.Flush();
     }      
     
     private void RewardItemAnim()

@@ -26,7 +26,7 @@ namespace Tests
         }
 
         // Spins once the ad has played and checks the prize is the one under the pointer where the
-        // wheel stopped, lit, shown and added to its saved total.
+        // wheel stopped, lit, shown and added to its total saved on disk.
         static void SpinAndCheckThePrize(Session game)
         {
             string[] totals = { "TotalCoins", "Explosive1Ammo", "TotalBoost", "TotalPotions" };
@@ -45,7 +45,7 @@ namespace Tests
             int won = Array.IndexOf(new[] { ItemType.RewardType.Coins, ItemType.RewardType.Dynamite, ItemType.RewardType.Presto, ItemType.RewardType.Reviver }, prize.rewardType);
             for (int i = 0; i < totals.Length; i++)
             {
-                Assert.Equal(before[i] + (i == won ? prize.GiveThisCount : 0), Session.Saved(totals[i]));
+                Assert.Equal(before[i] + (i == won ? prize.GiveThisCount : 0), int.Parse(game.SavedOnDisk(totals[i]) ?? "0"));
             }
         }
 
