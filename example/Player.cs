@@ -155,6 +155,10 @@ namespace Example
                 if (scrollbar != null) Host.Log("scrollbar " + go.name + ": " + F(scrollbar.value));
                 Image image = go.GetComponent<Image>();
                 if (image != null && image.enabled && image.fillAmount < 1) Host.Log("fill " + go.name + ": " + F(image.fillAmount));
+                LineRenderer line = go.GetComponent<LineRenderer>();
+                if (line != null && line.enabled) Host.Log("line " + go.name + ": " + line.positions.Length + " points");
+                ParticleSystem effect = go.GetComponent<ParticleSystem>();
+                if (effect != null && effect.IsAlive()) Host.Log("effect " + go.name);
                 Button button = go.GetComponent<Button>();
                 if (button != null) (button.enabled && button.interactable ? buttons : locked).Add(go.name);
                 Collider2D body = go.GetComponent<Collider2D>();

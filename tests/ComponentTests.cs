@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Assets.Plugins.Smart2DWaypoints.Scripts;
 using UnityEngine;
 using Xunit;
@@ -50,10 +51,11 @@ namespace Tests
         public void TheWaspsRandomWaypointsAreDrawnAsTheirEllipses()
         {
             Session game = new Session().Start();
-            game.Do("wait 4");
+            string screen = game.Do("wait 4", "show");
             RandomWaypointRenderer renderer = Session.Find<RandomWaypointRenderer>();
             LineRenderer line = renderer.GetComponent<LineRenderer>();
             Assert.Equal(renderer.GetComponent<RandomWaypoint>().GetEllipsePoints(), line.positions);
+            Assert.Equal(10, Regex.Matches(screen, @"line Waypoint\d: " + line.positions.Length + " points").Count);
             Assert.Equal(10, line.sortingOrder);
             game.NoErrors();
         }
@@ -62,13 +64,13 @@ namespace Tests
         public void ASparkIsRemovedOnceItEndsAndALoopingOneEndsWhenItsLoopingIsCancelled()
         {
             Session game = new Session().Start();
-            game.Do("wait 8", "tap 3 0", "wait 0.25");
+            Assert.Contains("effect Spark", game.Do("wait 8", "tap 3 0", "wait 0.25", "show"));
             ParticleSystem spark = Session.Find<ParticleSystem>();
             spark.loop = true;
             game.Do("wait 1");
             Assert.True(spark);
             spark.GetComponent<DestroyParticle>().CancelLooping();
-            game.Do("wait 0.35");
+            Assert.DoesNotContain("effect Spark", game.Do("wait 0.35", "show"));
             Assert.False(spark);
             game.NoErrors();
         }
