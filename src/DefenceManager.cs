@@ -86,46 +86,41 @@ public class DefenceManager : MonoBehaviour
                 if (main.CheckRequiredCoins(main.DefenceUpgrades[DefenceId()-1].CoinsForUpgrades[0]))
                 {
                     SetDamageByEachUpgrade(main.DefenceUpgrades[DefenceId()-1].DamageIncreaseByUpgrade[0]);
+                    SoundManager.Instance.PlayUpgradeSuccessfullSound();
+                    DoDefenceUpgrade();
                 }
-                
-                SoundManager.Instance.PlayUpgradeSuccessfullSound();
-                DoDefenceUpgrade();
                 break;
             case 2:
                 if (main.CheckRequiredCoins(main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[1]))
                 {
                     SetDamageByEachUpgrade(main.DefenceUpgrades[DefenceId() - 1].DamageIncreaseByUpgrade[1]);
+                    SoundManager.Instance.PlayUpgradeSuccessfullSound();
+                    DoDefenceUpgrade();
                 }
-                
-                SoundManager.Instance.PlayUpgradeSuccessfullSound();
-                DoDefenceUpgrade();
                 break;
             case 3:
                 if (main.CheckRequiredCoins(main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[2]))
                 {
                     SetDamageByEachUpgrade(main.DefenceUpgrades[DefenceId() - 1].DamageIncreaseByUpgrade[2]);
+                    SoundManager.Instance.PlayUpgradeSuccessfullSound();
+                    DoDefenceUpgrade();
                 }
-                
-                SoundManager.Instance.PlayUpgradeSuccessfullSound();
-                DoDefenceUpgrade();
                 break;
             case 4:
                 if (main.CheckRequiredCoins(main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[3]))
                 {
                     SetDamageByEachUpgrade(main.DefenceUpgrades[DefenceId() - 1].DamageIncreaseByUpgrade[3]);
+                    SoundManager.Instance.PlayUpgradeSuccessfullSound();
+                    DoDefenceUpgrade();
                 }
-                
-                SoundManager.Instance.PlayUpgradeSuccessfullSound();
-                DoDefenceUpgrade();
                 break;
             case 5:
                 if (main.CheckRequiredCoins(main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[4]))
                 {
                     SetDamageByEachUpgrade(main.DefenceUpgrades[DefenceId() - 1].DamageIncreaseByUpgrade[4]);
+                    SoundManager.Instance.PlayUpgradeSuccessfullSound();
+                    DoDefenceUpgrade();
                 }
-                
-                SoundManager.Instance.PlayUpgradeSuccessfullSound();
-                DoDefenceUpgrade();
                 break;
 
         }

@@ -140,49 +140,49 @@ public class ExplosivesManager : MonoBehaviour
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[0]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[0]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 			case 2:
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[1]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[1]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 			case 3:
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[2]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[2]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 			case 4:
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[3]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[3]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 			case 5:
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[4]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[4]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 			case 6:
 				if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[5]))
 				{
 					SetDamageByEachUpgrade(main.ExplosivesUpgrades[ExplosiveId() - 1].DamageIncreaseByUpgrade[5]);
+					DoExplosiveUpgrade();
+					SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				}
-				DoExplosiveUpgrade();
-				SoundManager.Instance.PlayUpgradeSuccessfullSound();
 				break;
 		}
 	}

@@ -79,6 +79,36 @@ namespace Tests
             game.NoErrors();
         }
 
+        // While one finger holds a list, its Upgrade button keeps the price of the item it was on;
+        // a second finger's press upgrades the item now centred only if the coins pay for it.
+        [Fact]
+        public void AnUpgradePressedWhileTheListIsHeldOnADearerItemIsNotGiven()
+        {
+            Session game = InShop(230, 2, "Explosive4Unlock", true, "Defence1Unlock", true, "Defence3Unlock", true);
+            game.Do("press Defence");
+            Player.Drag drag = Player.drags["DefenceScroll"];
+            drag.begin();
+            drag.move(-1000);
+            Assert.Contains("text UpgradePrice: 150", game.Do("wait 0.1", "show"));
+            game.Do("press Upgrade");
+            Assert.Equal(1, Session.Saved("Defence3Uplevel"));
+            drag.end();
+            game.Do("wait 1", "drag DefenceScroll 1000", "press Upgrade");
+            Assert.Equal(2, Session.Saved("Defence1Uplevel"));
+            Assert.Equal(80, Session.Saved("TotalCoins"));
+
+            game.Do("press Explosives");
+            drag = Player.drags["ExplosivesScroll"];
+            drag.begin();
+            drag.move(-1500);
+            string screen = game.Do("wait 0.1", "press Upgrade", "show");
+            Assert.Equal(1, Session.Saved("Explosive4Uplevel"));
+            Assert.Equal(80, Session.Saved("TotalCoins"));
+            Assert.DoesNotContain("last effect shopUpgrade", screen);
+            drag.end();
+            game.NoErrors();
+        }
+
         [Fact]
         public void BoughtItemsTakeTheFreeSlotsAndEquipRefillsAnEmptiedOne()
         {
