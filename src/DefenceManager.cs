@@ -679,7 +679,7 @@ public class DefenceManager : MonoBehaviour
        UpgradeButton.SetActive(PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades &&
                main.TotalCoins >= main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id]);
        MaxUpgradeButton.SetActive((PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") >= main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades));
-       NoEnoughCoinsUpgradeButton.SetActive((main.TotalCoins < main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id]));
+       NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades && main.TotalCoins < main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id]);
        NoEnoughCoinsUpgradeText.text = main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id].ToString();
        MountedButton.SetActive(PlayerPrefs.GetBool("Defence" + DefenceId().ToString() + "Unlock"));
        TickImage.SetActive(true);

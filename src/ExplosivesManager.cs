@@ -768,9 +768,9 @@ public class ExplosivesManager : MonoBehaviour
 		Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite = UnlockExplosivesSprite[ExplosiveId() - 1];
 		BuyExplosivesButton.SetActive(value: false);
 		int num = ((PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7) ? (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 2) : (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 1));
-		NoEnoughCoinsAmmoButton.SetActive(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos);
+		NoEnoughCoinsAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") < main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos);
 		NoEnoughCoinsAmmoText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos.ToString();
-		NoEnoughCoinsUpgradeButton.SetActive(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num]);
+		NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num]);
 		NoEnoughCoinsUpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num].ToString();
 		BuyAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") < main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo && !(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos));
 		BuyAmmoText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos.ToString();

@@ -272,7 +272,7 @@ public class ShopUiHandler : MonoBehaviour
             case "Defence":
                 DefenceSelectionImage.sprite = DefenceSelectedSprite;
                 DefenceWindow.SetActive(true);
-                if (PlayerPrefs.GetString("ShopTutorial_4") != "Done")
+                if (PlayerPrefs.GetString("ShopTutorial_4") != "Done" && PlayerPrefs.GetInt("Stage1ClearLevel") <= 1)
                 {
                     tutorials[3].SetActive(false);
                     tutorialBG.SetActive(false);
@@ -282,7 +282,7 @@ public class ShopUiHandler : MonoBehaviour
             case "Essentials":
                 EssentialSelectionImage.sprite = EssentialSelectedSprite;
                 EssentialsWindow.SetActive(true);
-                if (PlayerPrefs.GetString("ShopTutorial_5") != "Done") 
+                if (PlayerPrefs.GetString("ShopTutorial_5") != "Done" && PlayerPrefs.GetInt("Stage1ClearLevel") <= 1)
                 {
                     tutorials[4].SetActive(false);
                     tutorialBG.SetActive(false);

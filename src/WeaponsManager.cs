@@ -740,7 +740,7 @@ public class WeaponsManager : MonoBehaviour
         int upgradeLevel = PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") < 7 ? PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") - 1 : PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") - 2;
         UpgradeButton.SetActive(PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") < 7 && !(main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForUpgrades[upgradeLevel]));
         UpgradeText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
-        NoEnoughCoinsUpgradeButton.SetActive((main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForUpgrades[upgradeLevel]));
+        NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") < 7 && main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForUpgrades[upgradeLevel]);
         NoEnoughCoinsUpgradeText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
         MaxUpgradeButton.SetActive(PlayerPrefs.GetInt("Weapon" + WeaponId() + "Uplevel") == 7);
 
@@ -788,7 +788,7 @@ public class WeaponsManager : MonoBehaviour
             BiggerClipText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
             MaxClipButton.SetActive((PlayerPrefs.GetInt("ShotClipSize") >= main.WeaponsUpgrades[0].MaxAmmo));
 
-            NoEnoughCoinsBiggerClipButton.SetActive((main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips));
+            NoEnoughCoinsBiggerClipButton.SetActive(PlayerPrefs.GetInt("ShotClipSize") < main.WeaponsUpgrades[0].MaxAmmo && main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips);
             NoEnoughCoinsBiggerClipText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
 
 
@@ -802,7 +802,7 @@ public class WeaponsManager : MonoBehaviour
             BiggerClipText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
             MaxClipButton.SetActive((PlayerPrefs.GetInt("DoubleShotClipSize") >= main.WeaponsUpgrades[5].MaxAmmo));
 
-            NoEnoughCoinsBiggerClipButton.SetActive((main.TotalCoins < main.WeaponsUpgrades[5].CoinsForAmmoAndClips));
+            NoEnoughCoinsBiggerClipButton.SetActive(PlayerPrefs.GetInt("DoubleShotClipSize") < main.WeaponsUpgrades[5].MaxAmmo && main.TotalCoins < main.WeaponsUpgrades[5].CoinsForAmmoAndClips);
             NoEnoughCoinsBiggerClipText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
 
             MaxAmmoButton.SetActive(false);
@@ -817,7 +817,7 @@ public class WeaponsManager : MonoBehaviour
             BuyAmmoText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
             MaxAmmoButton.SetActive((PlayerPrefs.GetInt("Weapon" + WeaponId() + "Ammo") >= main.WeaponsUpgrades[WeaponId() - 1].MaxAmmo));
 
-            NoEnoughCoinsAmmoButton.SetActive((main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips));
+            NoEnoughCoinsAmmoButton.SetActive(PlayerPrefs.GetInt("Weapon" + WeaponId() + "Ammo") < main.WeaponsUpgrades[WeaponId() - 1].MaxAmmo && main.TotalCoins < main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips);
             NoEnoughCoinsAmmoText.text = main.WeaponsUpgrades[WeaponId() - 1].CoinsForAmmoAndClips.ToString();
 
             BiggerClipButton.SetActive(false);
