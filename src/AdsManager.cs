@@ -200,13 +200,21 @@ public class AdsManager : MonoBehaviour
     void IronsourceRewardedAdEvents() {
 
         // Only the rewarded event has a body; the opened, closed, availability, started, ended and
-        // failed handlers below are empty.
+        // failed handlers below are empty. Start and every AdsCallbackEvents call come here, so each
+        // handler is taken off before it is attached, and one video runs it once.
+        IronSourceEvents.onRewardedVideoAdOpenedEvent -= RewardedVideoAdOpenedEvent;
         IronSourceEvents.onRewardedVideoAdOpenedEvent += RewardedVideoAdOpenedEvent;
+        IronSourceEvents.onRewardedVideoAdClosedEvent -= RewardedVideoAdClosedEvent;
         IronSourceEvents.onRewardedVideoAdClosedEvent += RewardedVideoAdClosedEvent;
+        IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= RewardedVideoAvailabilityChangedEvent;
         IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += RewardedVideoAvailabilityChangedEvent;
+        IronSourceEvents.onRewardedVideoAdStartedEvent -= RewardedVideoAdStartedEvent;
         IronSourceEvents.onRewardedVideoAdStartedEvent += RewardedVideoAdStartedEvent;
+        IronSourceEvents.onRewardedVideoAdEndedEvent -= RewardedVideoAdEndedEvent;
         IronSourceEvents.onRewardedVideoAdEndedEvent += RewardedVideoAdEndedEvent;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
         IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
+        IronSourceEvents.onRewardedVideoAdShowFailedEvent -= RewardedVideoAdShowFailedEvent;
         IronSourceEvents.onRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
 
     }
@@ -261,10 +269,16 @@ public class AdsManager : MonoBehaviour
     }
     //Initializing Tapjoy events and Handlers
     public void TapjoyRewardedAdEvents() {
+        // Taken off first, as the ironSource handlers are, so each scene's call attaches them once.
+        Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
         Tapjoy.OnConnectSuccess += HandleConnectSuccess;
+        Tapjoy.OnConnectFailure -= OnConnectFailureHandler;
         Tapjoy.OnConnectFailure += OnConnectFailureHandler;
+        Tapjoy.OnVideoStart -= OnVideoStartHandler;
         Tapjoy.OnVideoStart += OnVideoStartHandler;
+        Tapjoy.OnVideoError -= OnVideoErrorHandler;
         Tapjoy.OnVideoError += OnVideoErrorHandler;
+        Tapjoy.OnVideoComplete -= OnVideoCompleteHandler;
         Tapjoy.OnVideoComplete += OnVideoCompleteHandler;
     }
     //Handler Methods for Tapjoy-----------------------------------
@@ -303,7 +317,8 @@ public class AdsManager : MonoBehaviour
 
     /// <summary>
     /// Same dispatch on whereToShowAd as the other networks' reward callbacks, run when Tapjoy
-    /// reports a completed video.
+    /// reports a completed video. Tapjoy reports interstitial videos here too, so the interstitial
+    /// paths clear whereToShowAd before showing one.
     /// </summary>
     void OnVideoCompleteHandler()
     {
@@ -468,7 +483,7 @@ public class AdsManager : MonoBehaviour
     public void UnityRewarded()
     {
         // whereToShowAd is not set here, so HandleShowResult uses whatever destination the last
-        // ShowAnyRewardedAd call left.
+        // ShowAnyRewardedAd call left, or none after a Tapjoy interstitial.
         if (Advertisement.IsReady(ZoneId))
         {
             ShowOptions options = new ShowOptions { resultCallback = HandleShowResult };
@@ -580,12 +595,14 @@ public class AdsManager : MonoBehaviour
         // prepares the placement for a later call.
         if (!Tapjoy.IsConnected) {
             Tapjoy.Connect(TapJoySdkKey);
+            Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
             Tapjoy.OnConnectSuccess += HandleConnectSuccess;
         }
 
            else
             if (interstitial.IsContentReady())
             {
+                whereToShowAd = null;
                 interstitial.ShowContent();
 
             }
@@ -601,6 +618,7 @@ public class AdsManager : MonoBehaviour
         if (!Tapjoy.IsConnected)
         {
             Tapjoy.Connect(TapJoySdkKey);
+            Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
             Tapjoy.OnConnectSuccess += HandleConnectSuccess;
         }
         else
@@ -647,6 +665,7 @@ public class AdsManager : MonoBehaviour
                 //Tapjoy
                 if (Tapjoy.IsConnected) {
                     if (interstitial.IsContentReady()) {
+                        whereToShowAd = null;
                         interstitial.ShowContent();
                     }
                     else {
@@ -683,11 +702,12 @@ public class AdsManager : MonoBehaviour
                     // When Tapjoy is disconnected, it is asked to reconnect and the search skips
                     // straight to AdMob and then Heyzap for this call.
                     Tapjoy.Connect(TapJoySdkKey);
+                    Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
                     Tapjoy.OnConnectSuccess += HandleConnectSuccess;
 
                     if (interstitialAd.IsLoaded()) {
                         interstitialAd.Show();
-
+                        LoadAndRequestInterstitial();
                     }
                     else {
                         //Heyzap
@@ -728,8 +748,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // While connected, the order is Tapjoy, AdMob, ironSource, then Heyzap incentivized. While
-        // disconnected, it is a reconnect followed by AdMob, then Heyzap, with ironSource not
-        // tried.
+        // disconnected, it is a reconnect followed by AdMob, ironSource, then Heyzap.
         if (Tapjoy.IsConnected)
         {
             if (rewarded.IsContentReady())
@@ -741,7 +760,7 @@ public class AdsManager : MonoBehaviour
             {
                 rewarded.RequestContent();
                 //Other Ad Network
-                if (rewardBasedVideoAd.IsLoaded())
+                if (rewardBasedVideoAd != null && rewardBasedVideoAd.IsLoaded())
                 {
                     rewardBasedVideoAd.Show();
                 }
@@ -765,10 +784,15 @@ public class AdsManager : MonoBehaviour
         }
         else {
             Tapjoy.Connect(TapJoySdkKey);
+            Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
             Tapjoy.OnConnectSuccess += HandleConnectSuccess;
-            if (rewardBasedVideoAd.IsLoaded())
+            if (rewardBasedVideoAd != null && rewardBasedVideoAd.IsLoaded())
             {
                 rewardBasedVideoAd.Show();
+            }
+            else if (IronSource.Agent.isRewardedVideoAvailable())
+            {
+                IronSource.Agent.showRewardedVideo("Game_Over");
             }
             else
             {
@@ -822,7 +846,7 @@ public class AdsManager : MonoBehaviour
 
         }
 
-        if (rewardBasedVideoAd.IsLoaded())
+        if (rewardBasedVideoAd != null && rewardBasedVideoAd.IsLoaded())
         {
             return true;
         }
@@ -860,9 +884,12 @@ public class AdsManager : MonoBehaviour
         IronsourceRewardedAdEvents();
         TapjoyRewardedAdEvents();
         // rewardBasedVideoAd stays null when RemoveAds was set at startup, so the AdMob reward
-        // handler is attached only when the object exists.
+        // handler is attached only when the object exists, and taken off first, as above.
         if (rewardBasedVideoAd != null)
+        {
+            rewardBasedVideoAd.OnAdRewarded -= HandleRewardBasedVideoRewarded;
             rewardBasedVideoAd.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        }
         HeyzapRewardedAdEvents();
 
     }

@@ -23,6 +23,17 @@ namespace Tests
             game.Do("net off", "press Replay");
             WinLevel(game);
             Assert.Contains("can't be pressed: DoubleCoins", game.Do("show"));
+
+            // Pressed while the connection is gone, the button shows nothing; the Tapjoy
+            // interstitial seen later in the menu doubles nothing either.
+            game.Do("net on", "press Replay");
+            WinLevel(game);
+            saved = Session.Saved("TotalCoins");
+            game.Do("net off", "press DoubleCoins", "net on", "press Next", "wait 2", "press MainMenu", "wait 2");
+            string output = "";
+            for (int i = 0; i < 3; i++) output += game.Do("press Exit", "press QuitNo");
+            Assert.Contains("Tapjoy InterstitialAdTapjoy", Shown(output));
+            Assert.Equal(saved, Session.Saved("TotalCoins"));
             game.NoErrors();
         }
 
@@ -68,15 +79,22 @@ namespace Tests
             game.NoErrors();
         }
 
-        [Fact]
-        public void RewardedVideosFallThroughTheNetworksAndTheLastOneStillStartsTheWheel()
+        // Each shown video runs the reward once (StartSpin prints YES). With RemoveAds there is no
+        // Unity Ads or AdMob; started offline, Tapjoy is not connected.
+        [Theory]
+        [InlineData(0, true, new[] { "Unity Ads rewardedVideo", "Tapjoy RewardedAdTapjoy", "AdMob rewarded video", "ironSource rewarded video", "Heyzap incentivized (default)" })]
+        [InlineData(1, true, new[] { "Tapjoy RewardedAdTapjoy", "ironSource rewarded video", "Heyzap incentivized (default)" })]
+        [InlineData(0, false, new[] { "Unity Ads rewardedVideo", "ironSource rewarded video" })]
+        public void RewardedVideosFallThroughTheNetworksAndTheLastOneStillStartsTheWheel(int removeAds, bool online, string[] order)
         {
-            Session game = new Session("NewUser", "No").Start();
-            game.Do("wait 2", "press Spinner");
+            Session game = new Session("NewUser", "No", "RemoveAds", removeAds).Start(online);
+            game.Do("wait 2", "press Spinner", "net on", "wait 2");
             int from = game.Output.Length;
-            for (int i = 0; i < 4; i++) AdsManager.Instance.ShowAnyRewardedAd("Spin");
+            for (int i = 1; i < order.Length; i++) AdsManager.Instance.ShowAnyRewardedAd("Spin");
             string screen = game.Do("press Spin", "show");
-            Assert.Equal(new[] { "Unity Ads rewardedVideo", "Tapjoy RewardedAdTapjoy", "AdMob rewarded video", "ironSource rewarded video", "Heyzap incentivized (default)" }, Shown(game.Output.Substring(from)));
+            string output = game.Output.Substring(from);
+            Assert.Equal(order, Shown(output));
+            Assert.Equal(order.Length, Regex.Matches(output, "^YES", RegexOptions.Multiline).Count);
             Assert.Contains("Now it's all about your Luck...", screen);
             Assert.False(AdsManager.Instance.IsRewardedAdsReady());
             game.NoErrors();
