@@ -351,7 +351,7 @@ public class DailyReward : MonoBehaviour
 	}
 	void AddItem3(int ValueAdd)
 	{
-		PreviewLabs.PlayerPrefs.SetInt ("TotalPotions",PreviewLabs.PlayerPrefs.GetInt("TotalPotions")+ValueAdd );
+		PreviewLabs.PlayerPrefs.SetInt ("TotalPotions",PreviewLabs.PlayerPrefs.GetInt("TotalPotions", 5)+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();
 
 
@@ -359,7 +359,7 @@ public class DailyReward : MonoBehaviour
 	}
 	void AddItem4(int ValueAdd)
 	{
-		PreviewLabs.PlayerPrefs.SetInt ("TotalBoost",PreviewLabs.PlayerPrefs.GetInt("TotalBoost")+ValueAdd );
+		PreviewLabs.PlayerPrefs.SetInt ("TotalBoost",PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5)+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();
 
 

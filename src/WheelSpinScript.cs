@@ -322,7 +322,7 @@ public class WheelSpinScript : MonoBehaviour
     }
     void AddReviver(int potions)
     {
-        PreviewLabs.PlayerPrefs.SetInt("TotalPotions", PreviewLabs.PlayerPrefs.GetInt("TotalPotions") + potions);
+        PreviewLabs.PlayerPrefs.SetInt("TotalPotions", PreviewLabs.PlayerPrefs.GetInt("TotalPotions", 5) + potions);
         reviverCount.text = PreviewLabs.PlayerPrefs.GetInt("TotalPotions").ToString();
     }
     /// <summary>
@@ -334,7 +334,7 @@ public class WheelSpinScript : MonoBehaviour
     }
     void AddPresto(int gems)
     {
-        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost") + gems);
+        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5) + gems);
         prestoCount.text = PreviewLabs.PlayerPrefs.GetInt("TotalBoost").ToString();
     }
 

@@ -26,12 +26,13 @@ namespace Tests
         }
 
         // Spins once the ad has played and checks the prize is the one under the pointer where the
-        // wheel stopped, lit, shown and added to its total saved on disk.
-        static void SpinAndCheckThePrize(Session game)
+        // wheel stopped, lit, shown and added to the total the wheel showed, saved on disk.
+        static ItemType.RewardType SpinAndCheckThePrize(Session game)
         {
             string[] totals = { "TotalCoins", "Explosive1Ammo", "TotalBoost", "TotalPotions" };
             int[] before = totals.Select(Session.Saved).ToArray();
             WheelSpinScript wheel = Session.Find<WheelSpinScript>();
+            int[] shown = { before[0], before[1], int.Parse(wheel.prestoCount.text), int.Parse(wheel.reviverCount.text) };
             game.Do("press Spin", "wait 3");
             Assert.NotEqual(0f, wheel.GetComponent<Rigidbody2D>().angularVelocity);
             game.Do("wait 9");
@@ -45,8 +46,9 @@ namespace Tests
             int won = Array.IndexOf(new[] { ItemType.RewardType.Coins, ItemType.RewardType.Dynamite, ItemType.RewardType.Presto, ItemType.RewardType.Reviver }, prize.rewardType);
             for (int i = 0; i < totals.Length; i++)
             {
-                Assert.Equal(before[i] + (i == won ? prize.GiveThisCount : 0), int.Parse(game.SavedOnDisk(totals[i]) ?? "0"));
+                Assert.Equal(i == won ? shown[i] + prize.GiveThisCount : before[i], int.Parse(game.SavedOnDisk(totals[i]) ?? "0"));
             }
+            return prize.rewardType;
         }
 
         [Fact]
@@ -64,9 +66,12 @@ namespace Tests
             game.Do("press Claim", "wait 3");
             Assert.Equal(300, Session.Saved("TotalCoins"));
 
+            // Dice under which the wheel stops on a boost, then on a potion, with neither total saved.
             game.Do("press Spinner");
-            SpinAndCheckThePrize(game);
-            SpinAndCheckThePrize(game);
+            UnityEngine.Random.InitState(4242);
+            Assert.Equal(ItemType.RewardType.Presto, SpinAndCheckThePrize(game));
+            UnityEngine.Random.InitState(4096);
+            Assert.Equal(ItemType.RewardType.Reviver, SpinAndCheckThePrize(game));
             string screen = game.Do("show");
             Assert.Matches("text WheelTimer: (10 : 00|09 : 5)", screen);
             Assert.Contains("can't be pressed: Spin", screen);
@@ -108,7 +113,7 @@ namespace Tests
         [Fact]
         public void DaySevenGivesTheEndingWeeksItemAndTheCycleStartsAgain()
         {
-            Session game = new Session("NewUser", "No", "WeekDay", 7, "Week", 4, "TotalPotions", 5);
+            Session game = new Session("NewUser", "No", "WeekDay", 7, "Week", 4);
             RewardLastGiven(DateTime.Now.AddDays(-1));
             game.Start().Do("wait 2", "press Claim", "wait 3");
             Assert.Equal(5 + 3, Session.Saved("TotalPotions"));
