@@ -14,7 +14,7 @@ public class SpinRewardHandler : MonoBehaviour
     public int Seconds;
     DateTime StartTime;
     DateTime _olddate;
-    TimeSpan _startTime, _endTime, _remainingTime;
+    TimeSpan _endTime, _remainingTime;
     [HideInInspector]
     public int Click;
     public static SpinRewardHandler instance;
@@ -78,7 +78,7 @@ public class SpinRewardHandler : MonoBehaviour
         if (span.Days > 30)
         {
             int months = (span.Days / 30);
-            if (span.Days % 31 != 0)
+            if (span.Days % 30 != 0)
                 months += 1;
             m = (months * 43800) + span.Minutes;
             return m;
@@ -120,13 +120,12 @@ public class SpinRewardHandler : MonoBehaviour
 
     void _configTimerSettings()
     {
-        _startTime = TimeSpan.Parse(PreviewLabs.PlayerPrefs.GetString("SpinTime"));
+        _olddate = DateTime.FromBinary(Convert.ToInt64(PreviewLabs.PlayerPrefs.GetString("SpinTimeBinary")));
         _endTime = TimeSpan.Parse((Hours) + ":" + Minutes + ":" + Seconds);
-        TimeSpan currentTime = TimeSpan.Parse(DateTime.Now.Hour + ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second);
-        TimeSpan timepassed = currentTime.Subtract(_startTime);
+        TimeSpan timepassed = DateTime.Now.Subtract(_olddate);
         _remainingTime = _endTime.Subtract(timepassed);
 
-        TimerText.text = _remainingTime.Minutes.ToString("00") + " : " + _remainingTime.Seconds.ToString("00");
+        TimerText.text = ((int)_remainingTime.TotalMinutes).ToString("00") + " : " + _remainingTime.Seconds.ToString("00");
         if (_remainingTime.TotalMinutes <= 0)
         {
             EnableWheelButton();

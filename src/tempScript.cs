@@ -20,7 +20,7 @@ public class tempScript : MonoBehaviour
         if (span.Days > 30)
         {
             int months = (span.Days / 30);
-            if (span.Days % 31 != 0)
+            if (span.Days % 30 != 0)
                 months += 1;
             return String.Format("about {0} {1} ago",
             months, months == 1 ? "month" : "months");
