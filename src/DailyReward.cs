@@ -106,9 +106,9 @@ public class DailyReward : MonoBehaviour
 			YearNow = TimeManager.myinstance.Year;
 			// A month or year rollover sets OldDate to 0, so any positive DateNow counts as a new
 			// day. Example: stored month 3, day 28 and now month 4, day 2 takes the first branch.
-			if (MonthNow > OldMonth &&   DayNow  < OldDay ) {
+			if (MonthNow > OldMonth) {
 				OldDate = 0;
-			} else if (YearNow > OldYear && MonthNow < OldMonth) {
+			} else if (YearNow > OldYear) {
 				OldDate = 0;		
 			} else {
 				OldDate = PreviewLabs.PlayerPrefs.GetInt ("Date");
