@@ -54,7 +54,7 @@ public class LoadingManager : MonoBehaviour
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 
-            if (PlayerPrefs.GetBool("Sound", true))
+            if (PreviewLabs.PlayerPrefs.GetBool("Sound", true))
             {
                 audioSource.Play();
             }
@@ -75,7 +75,7 @@ public class LoadingManager : MonoBehaviour
 
             tipText.text = tips[Random.Range(0, tips.Length)].ToString();
 
-            if (PlayerPrefs.GetBool("Sound", true))
+            if (PreviewLabs.PlayerPrefs.GetBool("Sound", true))
             {
                 audioSource.Play();
             }
