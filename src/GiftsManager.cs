@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PreviewLabs;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class GiftsManager : MonoBehaviour
 {
