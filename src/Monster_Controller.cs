@@ -409,7 +409,7 @@ public class Monster_Controller : MonoBehaviour
                     yield return new WaitForSeconds(0.5f);
                 }
             else
-                while (Ship_Controller.instance.health > 0 && attacking && !freezeMonster)
+                while (Ship_Controller.instance.health > 0 && attacking && !freezeMonster && !snailFast)
                 {
                     monsterAnim.SetTrigger("Attack");
                     SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);

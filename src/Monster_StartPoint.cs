@@ -10,12 +10,13 @@ public class Monster_StartPoint : MonoBehaviour
     public Transform endPointForThisStartPoint;
 
     [HideInInspector] public bool isPointFree = true;
+    bool isFreeing;
 
     private void Update()
     {
-        if (!isPointFree)
+        if (!isPointFree && !isFreeing)
         {
-
+            isFreeing = true;
             StartCoroutine(FreethePoint());
 
         }
@@ -26,5 +27,6 @@ public class Monster_StartPoint : MonoBehaviour
         yield return new WaitForSeconds(2);
 
         isPointFree = true;
+        isFreeing = false;
     }
 }

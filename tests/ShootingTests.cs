@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -112,6 +114,42 @@ namespace Tests
             string screen = none.Do("wait 6", "press Boost", "show");
             Assert.Contains("last effect upgradeError", screen);
             Assert.DoesNotContain("BoostTime", screen);
+        }
+
+        [Fact]
+        public void EachMonsterHoldsItsStartPointTwoSecondsWhileTheOthersAreShotAsTheyCome()
+        {
+            Session game = Level2("Weapon1Damage", 300);
+            Monster_StartPoint[] points = Host.Objects().Select(go => go.GetComponent<Monster_StartPoint>()).Where(point => point != null).ToArray();
+            Dictionary<GameObject, float> seen = Monster_Spawner.activeWaveMonsters.ToDictionary(monster => monster, monster => 0f);
+            for (int i = 0; i < 300; i++)
+            {
+                GameObject near = Monster_Spawner.activeWaveMonsters.FirstOrDefault(monster => monster.transform.position.x < 7.5f && monster.GetComponent<Monster_Controller>().healthPower > 0);
+                if (near != null && i % 5 == 0) game.Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", near.transform.position.x, near.transform.position.y));
+                game.Do("wait 0.05");
+                foreach (GameObject monster in Monster_Spawner.activeWaveMonsters)
+                {
+                    if (!seen.ContainsKey(monster)) seen[monster] = Time.time;
+                    // A monster that set out less than a second ago still holds the start point of its lane.
+                    if (Time.time - seen[monster] < 1) Assert.False(points.Single(point => point.transform.position.y == monster.transform.position.y).isPointFree);
+                }
+            }
+            // All seven of the level's monsters came.
+            Assert.Equal(7, seen.Count);
+            game.NoErrors();
+        }
+
+        [Fact]
+        public void ASnailShotToHalfHealthAtTheShipBitesFasterInsteadOfAsWell()
+        {
+            // Level 3's first snail bites the ship from 27.5 s; the second reaches it at 29.5 s.
+            Session game = new Session("NewUser", "No", "Stage1ClearLevel", 2, "Weapon1Damage", 20).Start();
+            game.Do("wait 2", "press Levels", "wait 2", "press Level3", "wait 24");
+            Assert.Equal(95, Ship_Controller.instance.health);
+            Assert.Contains("touch Monster at -4 0, health 20", game.Do("tap -4 0.3", "wait 4", "show"));
+            // Out of its shell it bites 5 / 1.4 every half second (eight bites), the other snail 5 a second.
+            Assert.Equal(95 - 8 * 5 / 1.4f - 3 * 5, Ship_Controller.instance.health, 1);
+            game.NoErrors();
         }
     }
 }
