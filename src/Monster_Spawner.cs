@@ -366,13 +366,14 @@ public class Monster_Spawner : MonoBehaviour
 
     public void RestartLevel()
     {
+        StopAllCoroutines();
         activeWaveMonsters.Clear();
         nextWave = 0;
+        waveActivate = false;
 
         if (PreviewLabs.PlayerPrefs.GetString("NewUser") == "No")
         {
             Waves = TheLevel.TheWave;
-            waveActivate = false;
         }
     }
 

@@ -118,5 +118,16 @@ namespace Tests
             Assert.DoesNotContain("Map", screen);
             game.NoErrors();
         }
+
+        [Fact]
+        public void ARestartWhileAWaveSetsOutAddsNoMoreMonstersToTheLevelLeft()
+        {
+            // A new player's first wave sets out a monster at 8.3 s and the next two seconds later.
+            Session game = new Session().Start();
+            game.Do("wait 6", "tap 1 1", "wait 1", "tap 3 0", "wait 1", "tap 5 -1", "wait 1.4", "press Pause", "press Restart", "wait 1");
+            Assert.Empty(Monster_Spawner.activeWaveMonsters);
+            Assert.Contains("touch Tutorial", game.Do("wait 1", "show"));
+            game.NoErrors();
+        }
     }
 }

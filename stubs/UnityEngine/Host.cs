@@ -367,11 +367,12 @@ namespace UnityEngine
             if (c.parent != null && !c.parent.done) Step(c.parent);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        // all: every coroutine of the owner, as StopAllCoroutines does.
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine, bool all = false)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.owner == owner && c.routine == routine)
+                if (c.owner == owner && (all || c.routine == routine))
                 {
                     c.done = true;
                     coroutines.Remove(c);

@@ -242,6 +242,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Host.StopCoroutine(this, null, true); }
+
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
