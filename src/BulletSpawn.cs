@@ -29,12 +29,12 @@ public class BulletSpawn : MonoBehaviour
         else if (gun == Weapon_Manager.AllWeapons.Uzi.ToString())
         {
             theBullet = Instantiate(UziM16Machine_BulletPrefab, firePoint.position, firePoint.rotation);
-            theBullet.transform.Rotate(theBullet.transform.rotation.x, theBullet.transform.rotation.y, theBullet.transform.rotation.z + UnityEngine.Random.Range(-angle, angle));
+            theBullet.transform.Rotate(0, 0, UnityEngine.Random.Range(-angle, angle));
         }
         else if (gun == Weapon_Manager.AllWeapons.M16.ToString() || gun == Weapon_Manager.AllWeapons.MachineGun.ToString())
         {
             theBullet = Instantiate(UziM16Machine_BulletPrefab, firePoint.position, firePoint.rotation);
-            theBullet.transform.Rotate(theBullet.transform.rotation.x, theBullet.transform.rotation.y, theBullet.transform.rotation.z + UnityEngine.Random.Range(-angle, angle));
+            theBullet.transform.Rotate(0, 0, UnityEngine.Random.Range(-angle, angle));
         }
         else
         {

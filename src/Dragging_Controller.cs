@@ -118,7 +118,7 @@ public class Dragging_Controller : MonoBehaviour
         {
             if (powerupManager.throwAnimation && isrelease && !GamePanelManager.isAnyPanel)
             {
-                if (isrelease == true && startThrowing == false)
+                if (isrelease == true && startThrowing == false && isthrowSfx == false)
                 {
                     StartCoroutine(WaitforThrow());
                     PowerupThrowSoundEffect();

@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour
         else
         {
             multiKillCount = 1;
-            oldId = bulletID;
+            oldId = _bulletID;
             multiValue = _monsterValue;
         }
     }

@@ -298,6 +298,7 @@ public class Monster_Controller : MonoBehaviour
                     fireDuration -= Time.deltaTime;
                     GameManager.Instance.isMonstersOnFire = true;
                     healthPower -= Time.deltaTime * fireDamage;
+                    MonsterHealthBar(Time.deltaTime * fireDamage);
                 }
                 else if (fireDuration <= 0 || turnOffFire)
                 {
@@ -321,8 +322,6 @@ public class Monster_Controller : MonoBehaviour
 
                 MonsterDeath();
             }
-
-            MonsterHealthBar(Time.deltaTime * fireDamage);
         }
     }
 
