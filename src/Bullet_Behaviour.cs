@@ -15,8 +15,8 @@ public class Bullet_Behaviour : MonoBehaviour
     public static Vector3        destroyPosition;
     public ParticleSystem        destroySpark;
 
-    private float                one;
-    private float                two;
+    private float                closestDistance;
+    private float                closestDistanceSet;
 
     private float                fixedFramerate = 30.0f;
     void OnTriggerEnter2D(Collider2D other)
@@ -58,14 +58,14 @@ public class Bullet_Behaviour : MonoBehaviour
     // Update is called once per frame  
     void Update()
     {
-         if(two == 0)
+         if(closestDistanceSet == 0)
         {
-            one = Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
-            two = 1;
+            closestDistance = Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
+            closestDistanceSet = 1;
         }
-        if (one >= Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y)))
+        if (closestDistance >= Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y)))
         {
-            one = Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
+            closestDistance = Vector2.Distance(new Vector2(destroyPosition.x, destroyPosition.y), new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
         }
         else
         {

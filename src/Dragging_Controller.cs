@@ -205,11 +205,11 @@ public class Dragging_Controller : MonoBehaviour
         // Motion in the x direction
          float positionX = startPos.x;
         float destinationX = targetDestination.x;
-        float x01 = destinationX - positionX;
+        float distanceX = destinationX - positionX;
 
         float nextX = Mathf.MoveTowards(transform.position.x, destinationX, speed * Time.deltaTime);
-        float baseY = Mathf.Lerp(startPos.y, targetDestination.y, (nextX - positionX) / x01);
-        float arc = arcHeight * (nextX - positionX) * (nextX - destinationX) / (-0.25f * x01 * x01);
+        float baseY = Mathf.Lerp(startPos.y, targetDestination.y, (nextX - positionX) / distanceX);
+        float arc = arcHeight * (nextX - positionX) * (nextX - destinationX) / (-0.25f * distanceX * distanceX);
         nextPos = new Vector3(nextX, baseY + arc, transform.position.z);
 
         transform.rotation = LookAt2D(nextPos - transform.position);

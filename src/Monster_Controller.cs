@@ -243,11 +243,11 @@ public class Monster_Controller : MonoBehaviour
 
     public GameObject healthBar;
 
-    float valuee;
+    float mappedDamage;
     public void MonsterHealthBar(float value)
     {
-        valuee = MapValues(value, 0.0f, monsterTotalHealth, 1.0f, 0.0f);
-        healthBar.transform.GetChild(0).GetChild(0).localScale -= new Vector3(1.0f - valuee, 0, 0);
+        mappedDamage = MapValues(value, 0.0f, monsterTotalHealth, 1.0f, 0.0f);
+        healthBar.transform.GetChild(0).GetChild(0).localScale -= new Vector3(1.0f - mappedDamage, 0, 0);
         if (healthBar.transform.GetChild(0).GetChild(0).localScale.x <= 0) healthBar.SetActive(false);
     }
 
@@ -387,7 +387,7 @@ public class Monster_Controller : MonoBehaviour
     {
         if (monsterType == MonsterTypes.Hedgehog)
         {
-            Ship_Controller.instance.DamageShip((int)_damageAmount);
+            Ship_Controller.instance.DamageShip(_damageAmount);
             SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
             MonsterSuicideBlast();
         }
@@ -398,7 +398,7 @@ public class Monster_Controller : MonoBehaviour
                 {
                     monsterAnim.SetTrigger("FastAttack");
                     SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
-                    Ship_Controller.instance.DamageShip((int)_damageAmount / 1.4f);
+                    Ship_Controller.instance.DamageShip(_damageAmount / 1.4f);
 
                     if (DefenseManager.instance.isSpikesActive)
                     {
@@ -412,7 +412,7 @@ public class Monster_Controller : MonoBehaviour
                 {
                     monsterAnim.SetTrigger("Attack");
                     SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
-                    Ship_Controller.instance.DamageShip((int)_damageAmount);
+                    Ship_Controller.instance.DamageShip(_damageAmount);
 
                     if (DefenseManager.instance.isSpikesActive)
                     {
@@ -428,7 +428,7 @@ public class Monster_Controller : MonoBehaviour
             {
                 monsterAnim.SetTrigger("Attack");
                 SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
-                Ship_Controller.instance.DamageShip((int)_damageAmount / 1.4f);
+                Ship_Controller.instance.DamageShip(_damageAmount / 1.4f);
 
                 if (DefenseManager.instance.isSpikesActive)
                 {
@@ -444,7 +444,7 @@ public class Monster_Controller : MonoBehaviour
             {
                 monsterAnim.SetTrigger("Attack");
                 SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
-                Ship_Controller.instance.DamageShip((int)_damageAmount);
+                Ship_Controller.instance.DamageShip(_damageAmount);
 
                 if (DefenseManager.instance.isSpikesActive)
                 {
@@ -459,7 +459,7 @@ public class Monster_Controller : MonoBehaviour
             {
                 monsterAnim.SetTrigger("Attack");
                 SoundManager.Instance.PlaySoundEffect(attackSfx_clip, attackSfx_volume);
-                Ship_Controller.instance.DamageShip((int)_damageAmount);
+                Ship_Controller.instance.DamageShip(_damageAmount);
 
                 if (DefenseManager.instance.isSpikesActive)
                 {

@@ -269,7 +269,7 @@ public class Monster_Spawner : MonoBehaviour
                 break;
 
             default:
-                enviro_1_layer += 10;
+                enviro_1_layer += maxSprites;
                 print("#_BUG_#");
                 _currentMonster.GetComponent<Monster_Controller>().SetCurrentLayerNumber(enviro_1_layer);
                 break;
