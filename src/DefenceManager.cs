@@ -50,7 +50,7 @@ public class DefenceManager : MonoBehaviour
     public Sprite[] LockDefenceSprite;
     public Sprite[] UnlockDefenceSprite;
     public GameObject TickImage;
-    private bool Lock;
+    private bool isUnlocked;
     public static DefenceManager Instance;
 
     private void OnEnable()
@@ -507,17 +507,17 @@ public class DefenceManager : MonoBehaviour
                 main.DefenceUpgrades[DefenceId() - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
             {
                 PlayerPrefs.SetBool("Defence" + DefenceId().ToString() + "Unlock", true);
-                Lock = true;
+                isUnlocked = true;
 
             }
-            else Lock = false;
+            else isUnlocked = false;
         }
         else if (PlayerPrefs.GetBool("Defence" + DefenceId().ToString() + "Unlock"))
         {
-            Lock = true;
+            isUnlocked = true;
         }
 
-        return Lock;
+        return isUnlocked;
     }
     void DefenceAutoUnlock()
     {
@@ -666,21 +666,21 @@ public class DefenceManager : MonoBehaviour
    {
        CommingSoonButton.SetActive(false);
        BuyDefenceButton.SetActive(false);
-       int id;
+       int upgradeLevel;
        if (PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades)
        {
-           id = PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") -1 ;
+           upgradeLevel = PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") -1 ;
 
        }
        else
-           id = PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") -2 ;
-       UpgradeText.text = main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id].ToString();
+           upgradeLevel = PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") -2 ;
+       UpgradeText.text = main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
 
        UpgradeButton.SetActive(PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades &&
-               main.TotalCoins >= main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id]);
+               main.TotalCoins >= main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[upgradeLevel]);
        MaxUpgradeButton.SetActive((PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") >= main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades));
-       NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades && main.TotalCoins < main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id]);
-       NoEnoughCoinsUpgradeText.text = main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[id].ToString();
+       NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Defence" + DefenceId().ToString() + "Uplevel") < main.DefenceUpgrades[DefenceId() - 1].NumberOfUpgrades && main.TotalCoins < main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[upgradeLevel]);
+       NoEnoughCoinsUpgradeText.text = main.DefenceUpgrades[DefenceId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
        MountedButton.SetActive(PlayerPrefs.GetBool("Defence" + DefenceId().ToString() + "Unlock"));
        TickImage.SetActive(true);
        LockImage.SetActive(false);

@@ -99,7 +99,7 @@ public class ExplosivesManager : MonoBehaviour
 
 	public static ExplosivesManager Instance;
 
-	private bool Lock;
+	private bool isUnlocked;
 
 	private void Awake()
 	{
@@ -558,15 +558,14 @@ public class ExplosivesManager : MonoBehaviour
 
 	private void ShowExplosivesSprite()
 	{
-		bool flag = true;
 		for (int i = 1; i <= Scrollview.TotalItems.Length; i++)
 		{
-			bool @bool = PlayerPrefs.GetBool("Explosive" + i + "Unlock");
-			if (!@bool)
+			bool unlocked = PlayerPrefs.GetBool("Explosive" + i + "Unlock");
+			if (!unlocked)
 			{
 				Scrollview.TotalItems[i - 1].GetComponent<Image>().sprite = LockExplosivesSprite[i - 1];
 			}
-			else if (@bool == flag)
+			else if (unlocked)
 			{
 				Scrollview.TotalItems[i - 1].GetComponent<Image>().sprite = UnlockExplosivesSprite[i - 1];
 			}
@@ -697,18 +696,18 @@ public class ExplosivesManager : MonoBehaviour
 			if (main.ExplosivesUpgrades[ExplosiveId() - 1].Unlock_StageNo == PlayerPrefs.GetInt("S") && main.ExplosivesUpgrades[ExplosiveId() - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
 			{
 				PlayerPrefs.SetBool("Explosive" + ExplosiveId() + "Unlock", value: true);
-				Lock = true;
+				isUnlocked = true;
 			}
 			else
 			{
-				Lock = false;
+				isUnlocked = false;
 			}
 		}
 		else if (PlayerPrefs.GetBool("Explosive" + ExplosiveId() + "Unlock"))
 		{
-			Lock = true;
+			isUnlocked = true;
 		}
-		return Lock;
+		return isUnlocked;
 	}
 
 	private void ExplosiveAutoUnlock()
@@ -719,10 +718,9 @@ public class ExplosivesManager : MonoBehaviour
 			{
 				if (i != 1)
 				{
-					ExplosivesUpgrades explosivesUpgrades = main.ExplosivesUpgrades[i - 1];
 					ShopUiHandler.Instance.WindowSelection("Explosives");
 					ScrollViewHandler.instance.ManualLerpToItem(i - 1);
-					StartCoroutine(ShopUiHandler.Instance.ItemUnlockModule(explosivesUpgrades.ExplosiveName, UnlockExplosivesSprite[i - 1], "Explosive"));
+					StartCoroutine(ShopUiHandler.Instance.ItemUnlockModule(main.ExplosivesUpgrades[i - 1].ExplosiveName, UnlockExplosivesSprite[i - 1], "Explosive"));
 				}
 				PlayerPrefs.SetBool("Explosive" + i + "Unlock", value: true);
 			}
@@ -767,16 +765,16 @@ public class ExplosivesManager : MonoBehaviour
 		CommingSoonButton.SetActive(value: false);
 		Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite = UnlockExplosivesSprite[ExplosiveId() - 1];
 		BuyExplosivesButton.SetActive(value: false);
-		int num = ((PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7) ? (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 2) : (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 1));
+		int upgradeLevel = ((PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7) ? (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 2) : (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 1));
 		NoEnoughCoinsAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") < main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos);
 		NoEnoughCoinsAmmoText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos.ToString();
-		NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num]);
-		NoEnoughCoinsUpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num].ToString();
+		NoEnoughCoinsUpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel]);
+		NoEnoughCoinsUpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
 		BuyAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") < main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo && !(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos));
 		BuyAmmoText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos.ToString();
 		MaxAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") >= main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo);
-		UpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && !(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num]));
-		UpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[num].ToString();
+		UpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && !(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel]));
+		UpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
 		MaxUpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7);
 		LockImage.SetActive(value: false);
 		LockGrungBg.SetActive(value: false);
@@ -822,32 +820,32 @@ public class ExplosivesManager : MonoBehaviour
 		}
 	}
 
-	private void CheckWhereToAllotExplosive(int num)
+	private void CheckWhereToAllotExplosive(int explosiveId)
 	{
-		if (!PlayerPrefs.GetBool("ExplosiveSlot1Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != num && PlayerPrefs.GetInt("Slot2ExplosiveId") != num && PlayerPrefs.GetInt("Slot3ExplosiveId") != num && PlayerPrefs.GetInt("Slot4ExplosiveId") != num)
+		if (!PlayerPrefs.GetBool("ExplosiveSlot1Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
-			PlayerPrefs.SetInt("Slot1ExplosiveId", num);
+			PlayerPrefs.SetInt("Slot1ExplosiveId", explosiveId);
 			PlayerPrefs.SetBool("ExplosiveSlot1Equip", value: true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
-		else if (!PlayerPrefs.GetBool("ExplosiveSlot2Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != num && PlayerPrefs.GetInt("Slot2ExplosiveId") != num && PlayerPrefs.GetInt("Slot3ExplosiveId") != num && PlayerPrefs.GetInt("Slot4ExplosiveId") != num)
+		else if (!PlayerPrefs.GetBool("ExplosiveSlot2Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
-			PlayerPrefs.SetInt("Slot2ExplosiveId", num);
+			PlayerPrefs.SetInt("Slot2ExplosiveId", explosiveId);
 			PlayerPrefs.SetBool("ExplosiveSlot2Equip", value: true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
-		else if (!PlayerPrefs.GetBool("ExplosiveSlot3Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != num && PlayerPrefs.GetInt("Slot2ExplosiveId") != num && PlayerPrefs.GetInt("Slot3ExplosiveId") != num && PlayerPrefs.GetInt("Slot4ExplosiveId") != num)
+		else if (!PlayerPrefs.GetBool("ExplosiveSlot3Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
-			PlayerPrefs.SetInt("Slot3ExplosiveId", num);
+			PlayerPrefs.SetInt("Slot3ExplosiveId", explosiveId);
 			PlayerPrefs.SetBool("ExplosiveSlot3Equip", value: true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
-		else if (!PlayerPrefs.GetBool("ExplosiveSlot4Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != num && PlayerPrefs.GetInt("Slot2ExplosiveId") != num && PlayerPrefs.GetInt("Slot3ExplosiveId") != num && PlayerPrefs.GetInt("Slot4ExplosiveId") != num)
+		else if (!PlayerPrefs.GetBool("ExplosiveSlot4Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
-			PlayerPrefs.SetInt("Slot4ExplosiveId", num);
+			PlayerPrefs.SetInt("Slot4ExplosiveId", explosiveId);
 			PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();

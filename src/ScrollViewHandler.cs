@@ -111,11 +111,11 @@ public class ScrollViewHandler : MonoBehaviour
             DefenceManager.Instance.ManageInfo();
         }
     }
-    void AllItemsInterectable(bool drag)
+    void AllItemsInterectable(bool interactable)
     {
         foreach (GameObject obj in TotalItems)
         {
-            obj.GetComponent<Button>().interactable = drag;
+            obj.GetComponent<Button>().interactable = interactable;
         }
     }
     public int ItemId_Calculator()

@@ -388,13 +388,13 @@ public class WeaponsManager : MonoBehaviour
             }
         }
     }
-    void WeaponAutoUnlock(int num)
+    void WeaponAutoUnlock(int weaponId)
     {
         print("Bahir");
-        if (PlayerPrefs.GetBool("Weapon" + num + "Unlock") == false && main.WeaponsUpgrades[num - 1].Unlock_StageNo == PlayerPrefs.GetInt("S") && main.WeaponsUpgrades[num - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
+        if (PlayerPrefs.GetBool("Weapon" + weaponId + "Unlock") == false && main.WeaponsUpgrades[weaponId - 1].Unlock_StageNo == PlayerPrefs.GetInt("S") && main.WeaponsUpgrades[weaponId - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
         {
             print("Ander");
-            PlayerPrefs.SetBool("Weapon" + num + "Unlock", true);
+            PlayerPrefs.SetBool("Weapon" + weaponId + "Unlock", true);
         }
     }
 
@@ -673,21 +673,21 @@ public class WeaponsManager : MonoBehaviour
             if (main.WeaponsUpgrades[WeaponId() - 1].Unlock_StageNo == PlayerPrefs.GetInt("S") && main.WeaponsUpgrades[WeaponId() - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
             {
                 PlayerPrefs.SetBool("Weapon" + WeaponId() + "Unlock", true);
-                return value = true;
+                return isUnlocked = true;
             }
             else
             {
-                return value = false;
+                return isUnlocked = false;
             }
         }
         else if (PlayerPrefs.GetBool("Weapon" + WeaponId() + "Unlock") == true)
         {
-            return value = true;
+            return isUnlocked = true;
         }
-        return value;
+        return isUnlocked;
     }
 
-    bool value;
+    bool isUnlocked;
 
     void ObjectsToShowWhenWeaponIsLock()
     {
@@ -1021,8 +1021,7 @@ public class WeaponsManager : MonoBehaviour
 
     private Vector2 SizeofItem()
     {
-        Vector2 v2 = new Vector2(0, 0);
-        return v2;
+        return new Vector2(0, 0);
     }
     void LerpItemSize(int itemNum, float width, float height)
     {
