@@ -839,8 +839,8 @@ public class AdsManager : MonoBehaviour
 
         //Heyzap
 
-            Heyzap.HZIncentivizedShowOptions options2 = new Heyzap.HZIncentivizedShowOptions { Tag = "default" };
-            if (Heyzap.HZIncentivizedAd.IsAvailable(options2.Tag))
+            Heyzap.HZIncentivizedShowOptions options = new Heyzap.HZIncentivizedShowOptions { Tag = "default" };
+            if (Heyzap.HZIncentivizedAd.IsAvailable(options.Tag))
             {
             return true;
 

@@ -35,10 +35,10 @@ public class DailyReward : MonoBehaviour
 	public GameObject okButton;
 	bool effectYes, sizeYes;
 	/// <summary>
-	/// num is the index of the highlighted button, shared by HightLightImage, Update and
-	/// StartRewardEffect.
+	/// highlightedIndex is the index of the highlighted button, shared by HightLightImage, Update
+	/// and StartRewardEffect.
 	/// </summary>
-	int num=0;
+	int highlightedIndex=0;
 	
 	void Start () 
 	{
@@ -242,7 +242,7 @@ public class DailyReward : MonoBehaviour
 		WeekDayButtons[HighlightNum].GetComponent<Button> ().interactable = false;
 		WeekDayButtons[HighlightNum].GetComponent<Animator> ().enabled = true;
 
-		num= HighlightNum;
+		highlightedIndex= HighlightNum;
 		// Child index Week+1 matches the child that EnableItems turns on. For example, week 3
 		// reads child 4.
 		theRewardType = WeekDayButtons[HighlightNum].transform.GetChild (PreviewLabs.PlayerPrefs.GetInt ("Week") + 1).GetComponent<ItemType> ().rewardType;
@@ -255,8 +255,8 @@ public class DailyReward : MonoBehaviour
 		{
 			// The button moves toward (90,-90) at 600 units per second until it reaches that
 			// point.
-			WeekDayButtons [num].transform.localPosition = Vector2.MoveTowards (WeekDayButtons [num].transform.localPosition, new Vector2 (90, -90), Time.deltaTime * 600);
-			if (Vector2.Distance (WeekDayButtons [num].transform.localPosition, new Vector2 (90, -90)) <= 0) {
+			WeekDayButtons [highlightedIndex].transform.localPosition = Vector2.MoveTowards (WeekDayButtons [highlightedIndex].transform.localPosition, new Vector2 (90, -90), Time.deltaTime * 600);
+			if (Vector2.Distance (WeekDayButtons [highlightedIndex].transform.localPosition, new Vector2 (90, -90)) <= 0) {
 				effectYes = false;
 			}
 
@@ -267,8 +267,8 @@ public class DailyReward : MonoBehaviour
 
 			// Growth is a fixed amount per frame. Starting at scale 1, about 21 frames take x past
 			// 2, and that starts the two-second close.
-			WeekDayButtons [num].transform.localScale += new Vector3 (0.05f, 0.05f, 0.05f);
-			if (WeekDayButtons [num].transform.localScale.x > 2) {
+			WeekDayButtons [highlightedIndex].transform.localScale += new Vector3 (0.05f, 0.05f, 0.05f);
+			if (WeekDayButtons [highlightedIndex].transform.localScale.x > 2) {
 				sizeYes = false;
 				StartCoroutine (StopRewardEffect ());
 
@@ -298,13 +298,13 @@ public class DailyReward : MonoBehaviour
 		// Reward types other than these four add nothing, but the effect and the message still
 		// run.
 		if (theRewardType == ItemType.RewardType.Coins) {
-			AddItem1 (MyCount);
+			AddCoins (MyCount);
 		} else if (theRewardType == ItemType.RewardType.Dynamite) {
-			AddItem2 (MyCount);
+			AddDynamite (MyCount);
 		} else if (theRewardType == ItemType.RewardType.Reviver) {
-			AddItem3 (MyCount);
+			AddReviver (MyCount);
 		} else if (theRewardType == ItemType.RewardType.Presto) {
-			AddItem4 (MyCount);
+			AddPresto (MyCount);
 		}
 
 
@@ -320,7 +320,7 @@ public class DailyReward : MonoBehaviour
 		}
 		okButton.SetActive (false);
 
-		WeekDayButtons [num].SetActive (true);
+		WeekDayButtons [highlightedIndex].SetActive (true);
 		 effectYes=true;
 		 sizeYes = true;
 
@@ -334,22 +334,22 @@ public class DailyReward : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each AddItem reads the saved total, adds the amount and flushes it, so the reward persists
+	/// Each Add method reads the saved total, adds the amount and flushes it, so the reward persists
 	/// even if the game closes during the animation.
 	/// </summary>
-	void AddItem1(int ValueAdd)
+	void AddCoins(int ValueAdd)
 	{
 		PreviewLabs.PlayerPrefs.SetInt ("TotalCoins",PreviewLabs.PlayerPrefs.GetInt("TotalCoins")+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();
 
 	}
-	void AddItem2(int ValueAdd)
+	void AddDynamite(int ValueAdd)
 	{
 		PreviewLabs.PlayerPrefs.SetInt ("Explosive1Ammo",PreviewLabs.PlayerPrefs.GetInt("Explosive1Ammo")+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();
 
 	}
-	void AddItem3(int ValueAdd)
+	void AddReviver(int ValueAdd)
 	{
 		PreviewLabs.PlayerPrefs.SetInt ("TotalPotions",PreviewLabs.PlayerPrefs.GetInt("TotalPotions", 5)+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();
@@ -357,7 +357,7 @@ public class DailyReward : MonoBehaviour
 
 
 	}
-	void AddItem4(int ValueAdd)
+	void AddPresto(int ValueAdd)
 	{
 		PreviewLabs.PlayerPrefs.SetInt ("TotalBoost",PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5)+ValueAdd );
 		PreviewLabs.PlayerPrefs.Flush();

@@ -43,7 +43,7 @@ public class LoadingManager : MonoBehaviour
 
     }
 
-    private bool sceneBool;
+    private bool hasLoadedScene;
     public bool isForSpinner = false;
 
     public void LoadNewScene(string sceneName)
@@ -61,19 +61,19 @@ public class LoadingManager : MonoBehaviour
         }
         else
         {
-            if (sceneBool)
+            if (hasLoadedScene)
             {
                 gameName.SetActive(false);
                 tiper.SetActive(true);
             }
 
-            sceneBool = true;
+            hasLoadedScene = true;
 
             StartCoroutine(LoadingScreen(sceneName));
 
             gameObject.transform.GetChild(0).gameObject.SetActive(true);
 
-            tipText.text = tips[Random.Range(0, tips.Length)].ToString();
+            tipText.text = tips[Random.Range(0, tips.Length)];
 
             if (PreviewLabs.PlayerPrefs.GetBool("Sound", true))
             {

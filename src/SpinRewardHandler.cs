@@ -19,7 +19,7 @@ public class SpinRewardHandler : MonoBehaviour
     public int Click;
     public static SpinRewardHandler instance;
     int TotalMinutesGiven;
-    int m;
+    int minutesAgo;
 
     void Awake()
     {
@@ -43,8 +43,7 @@ public class SpinRewardHandler : MonoBehaviour
 
     void CheckTimePassed()
     {
-        long temp = Convert.ToInt64(PreviewLabs.PlayerPrefs.GetString("SpinTimeBinary"));
-        _olddate = DateTime.FromBinary(temp);
+        _olddate = DateTime.FromBinary(Convert.ToInt64(PreviewLabs.PlayerPrefs.GetString("SpinTimeBinary")));
 
         TotalMinutesGiven = Hours * 60 + Minutes + Mathf.RoundToInt(Seconds / 60f);
 
@@ -72,26 +71,26 @@ public class SpinRewardHandler : MonoBehaviour
             int years = (span.Days / 365);
             if (span.Days % 365 != 0)
                 years += 1;
-            m = (years * 525600) + span.Minutes;
-            return m;
+            minutesAgo = (years * 525600) + span.Minutes;
+            return minutesAgo;
         }
         if (span.Days > 30)
         {
             int months = (span.Days / 30);
             if (span.Days % 30 != 0)
                 months += 1;
-            m = (months * 43800) + span.Minutes;
-            return m;
+            minutesAgo = (months * 43800) + span.Minutes;
+            return minutesAgo;
         }
         if (span.Days > 0)
         {
-            m = (span.Days * 1440) + span.Minutes;
-            return m;
+            minutesAgo = (span.Days * 1440) + span.Minutes;
+            return minutesAgo;
         }
         if (span.Hours > 0)
         {
-            m = (span.Hours * 60) + span.Minutes;
-            return m;
+            minutesAgo = (span.Hours * 60) + span.Minutes;
+            return minutesAgo;
         }
         if (span.Minutes > 0)
         {
@@ -99,13 +98,13 @@ public class SpinRewardHandler : MonoBehaviour
         }
         if (span.Seconds > 5)
         {
-            m = (span.Seconds / 60) + span.Minutes;
-            return m;
+            minutesAgo = (span.Seconds / 60) + span.Minutes;
+            return minutesAgo;
         }
         if (span.Seconds <= 5)
         {
-            m = (span.Seconds / 60) + span.Minutes;
-            return m;
+            minutesAgo = (span.Seconds / 60) + span.Minutes;
+            return minutesAgo;
         }
         return 0;
     }

@@ -43,7 +43,7 @@ public class WheelSpinScript : MonoBehaviour
     public Button disableBtn;
     public Text countDownTxt, rewardText;
     
-    ItemType rewardTyper;
+    ItemType rewardItem;
 
     public Button[] buttonsToDisable;
 
@@ -233,27 +233,27 @@ public class WheelSpinScript : MonoBehaviour
     {
         // Reads the prize from the ItemType on the slice under the pointer. A type not listed in
         // the switch awards nothing.
-        rewardTyper = sliceArray[arrowSlice - 1].GetComponent<ItemType>();
+        rewardItem = sliceArray[arrowSlice - 1].GetComponent<ItemType>();
 
         AddIcon();
 
-        switch (rewardTyper.rewardType)
+        switch (rewardItem.rewardType)
         {
             case ItemType.RewardType.Coins:
-                rewardText.text = "You've won " + rewardTyper.GiveThisCount + " Coins.";
-                AddCoins(rewardTyper.GiveThisCount);
+                rewardText.text = "You've won " + rewardItem.GiveThisCount + " Coins.";
+                AddCoins(rewardItem.GiveThisCount);
                 break;
             case ItemType.RewardType.Dynamite:
-                rewardText.text = "You've won " + rewardTyper.GiveThisCount + " Dynamites.";
-                AddDynamite(rewardTyper.GiveThisCount);
+                rewardText.text = "You've won " + rewardItem.GiveThisCount + " Dynamites.";
+                AddDynamite(rewardItem.GiveThisCount);
                 break;
             case ItemType.RewardType.Presto:
-                rewardText.text = "You've won " + rewardTyper.GiveThisCount + " Presto.";
-                AddPresto(rewardTyper.GiveThisCount);
+                rewardText.text = "You've won " + rewardItem.GiveThisCount + " Presto.";
+                AddPresto(rewardItem.GiveThisCount);
                 break;
             case ItemType.RewardType.Reviver:
-                rewardText.text = "You've won " + rewardTyper.GiveThisCount + " Reviver.";
-                AddReviver(rewardTyper.GiveThisCount);
+                rewardText.text = "You've won " + rewardItem.GiveThisCount + " Reviver.";
+                AddReviver(rewardItem.GiveThisCount);
                 break;
             default:
                 rewardText.text = "You've won Nothing";
@@ -328,13 +328,13 @@ public class WheelSpinScript : MonoBehaviour
     /// <summary>
     /// Only saves the new total; no label on this screen shows it.
     /// </summary>
-    void AddDynamite(int gems)
+    void AddDynamite(int dynamites)
     {
-        PreviewLabs.PlayerPrefs.SetInt("Explosive1Ammo", PreviewLabs.PlayerPrefs.GetInt("Explosive1Ammo") + gems);
+        PreviewLabs.PlayerPrefs.SetInt("Explosive1Ammo", PreviewLabs.PlayerPrefs.GetInt("Explosive1Ammo") + dynamites);
     }
-    void AddPresto(int gems)
+    void AddPresto(int boosts)
     {
-        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5) + gems);
+        PreviewLabs.PlayerPrefs.SetInt("TotalBoost", PreviewLabs.PlayerPrefs.GetInt("TotalBoost", 5) + boosts);
         prestoCount.text = PreviewLabs.PlayerPrefs.GetInt("TotalBoost").ToString();
     }
 
