@@ -210,30 +210,30 @@ public class ExplosivesManager : MonoBehaviour
 			case 1:
 				EquipSlot1_Icon.sprite = null;
 				EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 0f);
-				EquipSlots[0].transform.GetChild(0).gameObject.SetActive(value: false);
+				EquipSlots[0].transform.GetChild(0).gameObject.SetActive(false);
 				PlayerPrefs.SetInt("Slot1ExplosiveId", 0);
-				PlayerPrefs.SetBool("ExplosiveSlot1Equip", value: false);
+				PlayerPrefs.SetBool("ExplosiveSlot1Equip", false);
 				break;
 			case 2:
 				EquipSlot2_Icon.sprite = null;
 				EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 0f);
-				EquipSlots[1].transform.GetChild(0).gameObject.SetActive(value: false);
+				EquipSlots[1].transform.GetChild(0).gameObject.SetActive(false);
 				PlayerPrefs.SetInt("Slot2ExplosiveId", 0);
-				PlayerPrefs.SetBool("ExplosiveSlot2Equip", value: false);
+				PlayerPrefs.SetBool("ExplosiveSlot2Equip", false);
 				break;
 			case 3:
 				EquipSlot3_Icon.sprite = null;
 				EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 0f);
-				EquipSlots[2].transform.GetChild(0).gameObject.SetActive(value: false);
+				EquipSlots[2].transform.GetChild(0).gameObject.SetActive(false);
 				PlayerPrefs.SetInt("Slot3ExplosiveId", 0);
-				PlayerPrefs.SetBool("ExplosiveSlot3Equip", value: false);
+				PlayerPrefs.SetBool("ExplosiveSlot3Equip", false);
 				break;
 			case 4:
 				EquiSlot4_Icon.sprite = null;
 				EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 0f);
-				EquipSlots[3].transform.GetChild(0).gameObject.SetActive(value: false);
+				EquipSlots[3].transform.GetChild(0).gameObject.SetActive(false);
 				PlayerPrefs.SetInt("Slot4ExplosiveId", 0);
-				PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: false);
+				PlayerPrefs.SetBool("ExplosiveSlot4Equip", false);
 				break;
 		}
 		main.SavePlayerPrefs();
@@ -247,7 +247,7 @@ public class ExplosivesManager : MonoBehaviour
 			PlayerPrefs.SetInt("Slot1ExplosiveId", ExplosiveId());
 			EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 1f);
 			EquipSlot1_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot1ExplosiveId") - 1].GetComponent<Image>().sprite;
-			PlayerPrefs.SetBool("ExplosiveSlot1Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot1Equip", true);
 			SlotsEquipManager();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot2Equip"))
@@ -255,7 +255,7 @@ public class ExplosivesManager : MonoBehaviour
 			PlayerPrefs.SetInt("Slot2ExplosiveId", ExplosiveId());
 			EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 1f);
 			EquipSlot2_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot2ExplosiveId") - 1].GetComponent<Image>().sprite;
-			PlayerPrefs.SetBool("ExplosiveSlot2Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot2Equip", true);
 			SlotsEquipManager();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot3Equip"))
@@ -263,7 +263,7 @@ public class ExplosivesManager : MonoBehaviour
 			PlayerPrefs.SetInt("Slot3ExplosiveId", ExplosiveId());
 			EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 1f);
 			EquipSlot3_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot3ExplosiveId") - 1].GetComponent<Image>().sprite;
-			PlayerPrefs.SetBool("ExplosiveSlot3Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot3Equip", true);
 			SlotsEquipManager();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
@@ -271,7 +271,7 @@ public class ExplosivesManager : MonoBehaviour
 			PlayerPrefs.SetInt("Slot4ExplosiveId", ExplosiveId());
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 1f);
 			EquiSlot4_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot4ExplosiveId") - 1].GetComponent<Image>().sprite;
-			PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot4Equip", true);
 			SlotsEquipManager();
 		}
 		else if (PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
@@ -279,7 +279,7 @@ public class ExplosivesManager : MonoBehaviour
 			PlayerPrefs.SetInt("Slot4ExplosiveId", ExplosiveId());
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 1f);
 			EquiSlot4_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot4ExplosiveId") - 1].GetComponent<Image>().sprite;
-			PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot4Equip", true);
 			SlotsEquipManager();
 		}
 		main.SavePlayerPrefs();
@@ -453,14 +453,14 @@ public class ExplosivesManager : MonoBehaviour
 	{
 		if (main.CheckRequiredCoins(main.ExplosivesUpgrades[ExplosiveId() - 1].CointForBuyExplosive))
 		{
-			PlayerPrefs.SetBool("Explosive" + ExplosiveId() + "Unlock", value: true);
+			PlayerPrefs.SetBool("Explosive" + ExplosiveId() + "Unlock", true);
 			Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite = UnlockExplosivesSprite[ExplosiveId() - 1];
 			SoundManager.Instance.PlayUpgradeSuccessfullSound();
 			DoExplosiveUnlock();
 			if (!PlayerPrefs.GetBool("ExplosiveSlot1Equip"))
 			{
 				PlayerPrefs.SetInt("Slot1ExplosiveId", ExplosiveId());
-				PlayerPrefs.SetBool("ExplosiveSlot1Equip", value: true);
+				PlayerPrefs.SetBool("ExplosiveSlot1Equip", true);
 				SlotsEquipManager();
 				main.SavePlayerPrefs();
 			}
@@ -469,7 +469,7 @@ public class ExplosivesManager : MonoBehaviour
 				if (!PlayerPrefs.GetBool("ExplosiveSlot2Equip"))
 				{
 					PlayerPrefs.SetInt("Slot2ExplosiveId", ExplosiveId());
-					PlayerPrefs.SetBool("ExplosiveSlot2Equip", value: true);
+					PlayerPrefs.SetBool("ExplosiveSlot2Equip", true);
 					SlotsEquipManager();
 					main.SavePlayerPrefs();
 				}
@@ -478,7 +478,7 @@ public class ExplosivesManager : MonoBehaviour
 					if (!PlayerPrefs.GetBool("ExplosiveSlot3Equip"))
 					{
 						PlayerPrefs.SetInt("Slot3ExplosiveId", ExplosiveId());
-						PlayerPrefs.SetBool("ExplosiveSlot3Equip", value: true);
+						PlayerPrefs.SetBool("ExplosiveSlot3Equip", true);
 						SlotsEquipManager();
 						main.SavePlayerPrefs();
 					}
@@ -487,14 +487,14 @@ public class ExplosivesManager : MonoBehaviour
 						if (!PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
 						{
 							PlayerPrefs.SetInt("Slot4ExplosiveId", ExplosiveId());
-							PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: true);
+							PlayerPrefs.SetBool("ExplosiveSlot4Equip", true);
 							SlotsEquipManager();
 							main.SavePlayerPrefs();
 						}
 						else if (PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
 						{
 							PlayerPrefs.SetInt("Slot4ExplosiveId", ExplosiveId());
-							PlayerPrefs.SetBool("ExplsoiveSlot4Equip", value: true);
+							PlayerPrefs.SetBool("ExplsoiveSlot4Equip", true);
 							SlotsEquipManager();
 							main.SavePlayerPrefs();
 						}
@@ -528,8 +528,8 @@ public class ExplosivesManager : MonoBehaviour
 	public void ItemsButtonFn()
 	{
 		SoundManager.Instance.PlayButtonSound();
-		ItemInfoPanel.SetActive(value: true);
-		PanelBg.SetActive(value: true);
+		ItemInfoPanel.SetActive(true);
+		PanelBg.SetActive(true);
 		ItemNameInfoPanelText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].ExplosiveName;
 		ItemIcon.sprite = Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite;
 		ItemDescriptionText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].ExplosiveDescription;
@@ -577,49 +577,49 @@ public class ExplosivesManager : MonoBehaviour
 		if (PlayerPrefs.GetBool("ExplosiveSlot1Equip"))
 		{
 			EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot1_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot1ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 0f);
 			EquipSlot1_Icon.sprite = null;
-			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(false);
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot2Equip"))
 		{
 			EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot2_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot2ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(false);
 			EquipSlot2_Icon.sprite = null;
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot3Equip"))
 		{
 			EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot3_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot3ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(false);
 			EquipSlot3_Icon.sprite = null;
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
 		{
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(true);
 			EquiSlot4_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot4ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(false);
 			EquiSlot4_Icon.sprite = null;
 		}
 		main.SavePlayerPrefs();
@@ -695,7 +695,7 @@ public class ExplosivesManager : MonoBehaviour
 		{
 			if (main.ExplosivesUpgrades[ExplosiveId() - 1].Unlock_StageNo == PlayerPrefs.GetInt("S") && main.ExplosivesUpgrades[ExplosiveId() - 1].Unlock_LevelNo <= PlayerPrefs.GetInt("Stage1ClearLevel"))
 			{
-				PlayerPrefs.SetBool("Explosive" + ExplosiveId() + "Unlock", value: true);
+				PlayerPrefs.SetBool("Explosive" + ExplosiveId() + "Unlock", true);
 				isUnlocked = true;
 			}
 			else
@@ -722,7 +722,7 @@ public class ExplosivesManager : MonoBehaviour
 					ScrollViewHandler.instance.ManualLerpToItem(i - 1);
 					StartCoroutine(ShopUiHandler.Instance.ItemUnlockModule(main.ExplosivesUpgrades[i - 1].ExplosiveName, UnlockExplosivesSprite[i - 1], "Explosive"));
 				}
-				PlayerPrefs.SetBool("Explosive" + i + "Unlock", value: true);
+				PlayerPrefs.SetBool("Explosive" + i + "Unlock", true);
 			}
 		}
 	}
@@ -731,40 +731,40 @@ public class ExplosivesManager : MonoBehaviour
 	{
 		Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite = LockExplosivesSprite[ExplosiveId() - 1];
 		BuyExplosiveText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CointForBuyExplosive.ToString();
-		NoEnoughCoinsAmmoButton.SetActive(value: false);
-		NoEnoughCoinsUpgradeButton.SetActive(value: false);
-		MaxAmmoButton.SetActive(value: false);
-		MaxUpgradeButton.SetActive(value: false);
+		NoEnoughCoinsAmmoButton.SetActive(false);
+		NoEnoughCoinsUpgradeButton.SetActive(false);
+		MaxAmmoButton.SetActive(false);
+		MaxUpgradeButton.SetActive(false);
 		if (main.ExplosivesUpgrades[ExplosiveId() - 1].Unlock_StageNo >= 2)
 		{
-			BuyExplosivesButton.SetActive(value: false);
-			CommingSoonButton.SetActive(value: true);
-			ObjectUnlockDescription.SetActive(value: false);
+			BuyExplosivesButton.SetActive(false);
+			CommingSoonButton.SetActive(true);
+			ObjectUnlockDescription.SetActive(false);
 		}
 		else
 		{
-			CommingSoonButton.SetActive(value: false);
-			BuyExplosivesButton.SetActive(value: true);
-			ObjectUnlockDescription.SetActive(value: true);
+			CommingSoonButton.SetActive(false);
+			BuyExplosivesButton.SetActive(true);
+			ObjectUnlockDescription.SetActive(true);
 		}
-		UpgradeButton.SetActive(value: false);
-		BuyAmmoButton.SetActive(value: false);
-		UpgradeBgImage.SetActive(value: false);
+		UpgradeButton.SetActive(false);
+		BuyAmmoButton.SetActive(false);
+		UpgradeBgImage.SetActive(false);
 		MapBg.sprite = MapHighlightBg;
-		LockImage.SetActive(value: true);
-		AmmoCountBg.SetActive(value: false);
-		UnlockGrungeBg.SetActive(value: false);
-		LockGrungBg.SetActive(value: true);
-		UpgradeBgImage.SetActive(value: false);
+		LockImage.SetActive(true);
+		AmmoCountBg.SetActive(false);
+		UnlockGrungeBg.SetActive(false);
+		LockGrungBg.SetActive(true);
+		UpgradeBgImage.SetActive(false);
 		SetUnlockDescription();
-		EquipButton.SetActive(value: false);
+		EquipButton.SetActive(false);
 	}
 
 	private void ObjectsToShowWhenExplosivesIsUnlock()
 	{
-		CommingSoonButton.SetActive(value: false);
+		CommingSoonButton.SetActive(false);
 		Scrollview.TotalItems[ExplosiveId() - 1].GetComponent<Image>().sprite = UnlockExplosivesSprite[ExplosiveId() - 1];
-		BuyExplosivesButton.SetActive(value: false);
+		BuyExplosivesButton.SetActive(false);
 		int upgradeLevel = ((PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7) ? (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 2) : (PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") - 1));
 		NoEnoughCoinsAmmoButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Ammo") < main.ExplosivesUpgrades[ExplosiveId() - 1].MaxAmmo && main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos);
 		NoEnoughCoinsAmmoText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForAmmos.ToString();
@@ -776,23 +776,23 @@ public class ExplosivesManager : MonoBehaviour
 		UpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") < 7 && !(main.TotalCoins < main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel]));
 		UpgradeText.text = main.ExplosivesUpgrades[ExplosiveId() - 1].CoinsForUpgrades[upgradeLevel].ToString();
 		MaxUpgradeButton.SetActive(PlayerPrefs.GetInt("Explosive" + ExplosiveId() + "Uplevel") >= 7);
-		LockImage.SetActive(value: false);
-		LockGrungBg.SetActive(value: false);
-		UnlockGrungeBg.SetActive(value: true);
-		AmmoCountBg.SetActive(value: true);
-		UpgradeBgImage.SetActive(value: true);
-		ObjectUnlockDescription.SetActive(value: false);
+		LockImage.SetActive(false);
+		LockGrungBg.SetActive(false);
+		UnlockGrungeBg.SetActive(true);
+		AmmoCountBg.SetActive(true);
+		UpgradeBgImage.SetActive(true);
+		ObjectUnlockDescription.SetActive(false);
 		SetAmmoText();
 		UpgradeImageLevel();
 		if (PlayerPrefs.GetInt("Slot1ExplosiveId") != ExplosiveId() && PlayerPrefs.GetInt("Slot2ExplosiveId") != ExplosiveId() && PlayerPrefs.GetInt("Slot3ExplosiveId") != ExplosiveId() && PlayerPrefs.GetInt("Slot4ExplosiveId") != ExplosiveId())
 		{
 			MapBg.sprite = MapHighlightBg;
-			EquipButton.SetActive(value: true);
+			EquipButton.SetActive(true);
 		}
 		else
 		{
 			MapBg.sprite = MapSimpleBg;
-			EquipButton.SetActive(value: false);
+			EquipButton.SetActive(false);
 		}
 	}
 
@@ -825,28 +825,28 @@ public class ExplosivesManager : MonoBehaviour
 		if (!PlayerPrefs.GetBool("ExplosiveSlot1Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
 			PlayerPrefs.SetInt("Slot1ExplosiveId", explosiveId);
-			PlayerPrefs.SetBool("ExplosiveSlot1Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot1Equip", true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot2Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
 			PlayerPrefs.SetInt("Slot2ExplosiveId", explosiveId);
-			PlayerPrefs.SetBool("ExplosiveSlot2Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot2Equip", true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot3Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
 			PlayerPrefs.SetInt("Slot3ExplosiveId", explosiveId);
-			PlayerPrefs.SetBool("ExplosiveSlot3Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot3Equip", true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
 		else if (!PlayerPrefs.GetBool("ExplosiveSlot4Equip") && PlayerPrefs.GetInt("Slot1ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot2ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot3ExplosiveId") != explosiveId && PlayerPrefs.GetInt("Slot4ExplosiveId") != explosiveId)
 		{
 			PlayerPrefs.SetInt("Slot4ExplosiveId", explosiveId);
-			PlayerPrefs.SetBool("ExplosiveSlot4Equip", value: true);
+			PlayerPrefs.SetBool("ExplosiveSlot4Equip", true);
 			SlotsEquipManager();
 			main.SavePlayerPrefs();
 		}
@@ -862,50 +862,50 @@ public class ExplosivesManager : MonoBehaviour
 		if (PlayerPrefs.GetBool("ExplosiveSlot1Equip"))
 		{
 			EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot1_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot1ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot1_Icon.sprite = null;
 			EquipSlot1_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[0].transform.GetChild(0).gameObject.SetActive(false);
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot2Equip"))
 		{
 			EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot2_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot2ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot2_Icon.sprite = null;
 			EquipSlot2_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[1].transform.GetChild(0).gameObject.SetActive(false);
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot3Equip"))
 		{
 			EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(true);
 			EquipSlot3_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot3ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquipSlot3_Icon.sprite = null;
 			EquipSlot3_Icon.color = new Color(1f, 1f, 1f, 0f);
-			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[2].transform.GetChild(0).gameObject.SetActive(false);
 		}
 		if (PlayerPrefs.GetBool("ExplosiveSlot4Equip"))
 		{
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 1f);
-			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(value: true);
+			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(true);
 			EquiSlot4_Icon.sprite = Scrollview.TotalItems[PlayerPrefs.GetInt("Slot4ExplosiveId") - 1].GetComponent<Image>().sprite;
 		}
 		else
 		{
 			EquiSlot4_Icon.color = new Color(1f, 1f, 1f, 0f);
 			EquiSlot4_Icon.sprite = null;
-			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(value: false);
+			EquipSlots[3].transform.GetChild(0).gameObject.SetActive(false);
 		}
 		main.SavePlayerPrefs();
 	}
@@ -914,10 +914,10 @@ public class ExplosivesManager : MonoBehaviour
 	{
 		if (PlayerPrefs.GetBool("Explosive" + ExplosiveId() + "Unlock"))
 		{
-			BuyExplosivesButton.SetActive(value: false);
-			UpgradeButton.SetActive(value: true);
-			BuyAmmoButton.SetActive(value: true);
-			CommingSoonButton.SetActive(value: false);
+			BuyExplosivesButton.SetActive(false);
+			UpgradeButton.SetActive(true);
+			BuyAmmoButton.SetActive(true);
+			CommingSoonButton.SetActive(false);
 		}
 	}
 
